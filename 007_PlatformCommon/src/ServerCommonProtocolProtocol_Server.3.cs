@@ -1,0 +1,8 @@
+using SocketCommon;
+
+namespace PlatformCommon
+{
+    public partial class ServerCommonProtocolProtocol_Server : SocketCommon.IProtocolServer
+    {
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+
+namespace SocketCommon
+{
+	public class SocketProtocol
+	{
+		public static int MatchTokenID = "MatchTokenID".GetHashCode();
+
+		public static int TokenIDMatched = "TokenMatched".GetHashCode();
+
+		public static byte[] GetByteMatchTokenID(int tokenID)
+		{
+			int len = 0;
+
+			byte[] bufType = BitConverter.GetBytes(MatchTokenID);
+			len += bufType.Length;
+
+			byte[] bufValue = Utils.GetByte(tokenID);
+			len += bufValue.Length;
+
+			byte[] bufValueLen = BitConverter.GetBytes(bufValue.Length);
+			len += bufValueLen.Length;
+
+			byte[] bufTotal = BitConverter.GetBytes(len);
+
+			MemoryStream mStream = new MemoryStream(bufTotal.Length + len);
+			mStream.Write(bufTotal, 0, bufTotal.Length);
+			mStream.Write(bufType, 0, bufType.Length);
+			mStream.Write(bufValueLen, 0, bufValueLen.Length);
+			mStream.Write(bufValue, 0, bufValue.Length);
+
+			byte[] buffer = mStream.ToArray();
+			mStream.Close();
+
+			return buffer;
+		}
+
+		public static byte[] GetByteTokenIDMatched()
+		{
+			int len = 0;
+
+			byte[] bufType = BitConverter.GetBytes(TokenIDMatched);
+			len += bufType.Length;
+
+			byte[] bufTotal = BitConverter.GetBytes(len);
+
+			MemoryStream mStream = new MemoryStream(bufTotal.Length + len);
+			mStream.Write(bufTotal, 0, bufTotal.Length);
+			mStream.Write(bufType, 0, bufType.Length);
+
+			byte[] buffer = mStream.ToArray();
+			mStream.Close();
+
+			return buffer;
+		}
+	}
+}
