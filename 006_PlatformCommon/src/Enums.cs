@@ -173,10 +173,10 @@ namespace PlatformCommon
     /// <summary>
     /// No member is 0, so default(Role) is not a named role.
     /// </summary>
-    public enum Role
+    public enum RoleDef
     {
-        SuperGM = 1,
-        GM = 2,
+        Role_SUPERGM = 1,
+        Role_ADMIN = 2,
     }
 
     /// <summary>

@@ -179,7 +179,7 @@ namespace PlatformCommon
             {
                 return TableName;
             }
-            if (RoomType == RoomType.Practice || RoomType == RoomType.Friend || RoomType == RoomType.Audition || RoomType.Closed == RoomType)
+            if (RoomType == RoomType.Live || RoomType == RoomType.Friend || RoomType == RoomType.Audition || RoomType.Closed == RoomType)
             {
                 return "Game_" + GameType;
             }

@@ -683,7 +683,7 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms, Encoding.UTF8);
-            bw.Write((int)RoomProtocolMethod.DELETERELATION);
+            bw.Write((int)RoomProtocolMethod.DELETEPLAYERRELATION);
 
             bw.Write(operatedID);
             bw.Write(isFriend);

@@ -736,7 +736,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter sw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			sw.Write((int)RoomProtocolMethod.FRIENDLISTANDBLACKLIST);
+			sw.Write((int)RoomProtocolMethod.FRIENDLISTANDBALCKLIST);
 			sw.Write(FriendList.Count);
 			foreach (long FriendID in FriendList)
 			{
@@ -823,7 +823,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter sw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			sw.Write((int)RoomProtocolMethod.REWARD);
+			sw.Write((int)RoomProtocolMethod.REWARDTYPE);
 			sw.Write(type);
 			sw.Write(count);
 			Byte[] message = ms.ToArray();

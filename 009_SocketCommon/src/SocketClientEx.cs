@@ -7,7 +7,6 @@ using System.Collections.Concurrent;
 
 namespace SocketCommon
 {
-    public delegate void OnSocketClientEventEx(object tag);
     public sealed class SocketClientEx
     {
         private AutoResetEvent mAutoConnectEvent = new AutoResetEvent(false);

@@ -7,9 +7,7 @@ using ValreRen.Log;
 
 namespace SocketCommon
 {
-    public delegate bool OnSocketServerEvent(int tokenID);
     public delegate void OnMyReceiveData(int tokenID, byte[] data);
-    public delegate void DCloseSocket(int tokenID);
 
     public sealed class SocketServer
     {

@@ -4,8 +4,6 @@ using System.Threading;
 
 namespace SocketCommon
 {
-    public delegate void OnSocketClientEvent(object tag);
-
     public partial class SocketServerClient
     {
         private ushort mServerPort;

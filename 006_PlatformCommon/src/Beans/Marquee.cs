@@ -1,6 +1,5 @@
 using System;
 using PlatformCommon;
-using PlatformCommon.Data;
 using System.IO;
 using System.Runtime.Serialization;
 namespace PlatformCommon.Beans

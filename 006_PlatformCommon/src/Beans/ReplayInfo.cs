@@ -1,6 +1,5 @@
 using System;
 using PlatformCommon;
-using PlatformCommon.Data;
 
 namespace PlatformCommon.Beans
 {
