@@ -183,7 +183,7 @@ namespace TiaoQiRule
                     break;
                 }
 
-                if (chessColor == EChessColor.eChessColor_None)  // 节点不是棋子
+                if (chessColor == EChessColor.eChessColor_None || EattenChess.Equals(fromChessData))  // 节点不是棋子（起始位置已空出）
                 {
                     continue;
                 }
@@ -503,7 +503,7 @@ namespace TiaoQiRule
             // The routes for white, the side that moves first, are found by searching for the
             // rival of black.
             SearchRouteofRival(EChessColor.eChessColor_Black);
-            _bestChessRouteHistory.Add(_bestChessRoute);
+            _bestChessRouteHistory.Add(CloneRoutes(_bestChessRoute));
             
             return sChessDataList;
         }
@@ -627,6 +627,9 @@ namespace TiaoQiRule
         
         public SMoveChessResult MoveChess(SStepData stepData)
         {
+            // 撤销后走新的一步：被撤销的那些步不再能重做
+            DropHistoryAfter(_currentReplayStep);
+
             // _bestChessRoute is trimmed in place. During a multi-capture the same side keeps the
             // trimmed routes until StepOver.
             SMoveChessResult result = _MoveChess(stepData, _chessMap, ref _bestChessRoute, _gridSize);
@@ -678,7 +681,7 @@ namespace TiaoQiRule
             // position.
             if (_bestChessRouteHistory.Count() < _currentReplayStep + 2)
             {
-                _bestChessRouteHistory.Add(_bestChessRoute);
+                _bestChessRouteHistory.Add(CloneRoutes(_bestChessRoute));
             }
             
             return result;
@@ -851,6 +854,7 @@ namespace TiaoQiRule
         public ChessBoard CloneChessBoard()
         {
             ChessBoard chessBoard = new ChessBoard();
+            chessBoard._chessMap.Clear();
             
             foreach (List<EChessType> list in _chessMap)
             {
@@ -934,9 +938,9 @@ namespace TiaoQiRule
         /// </summary>
         public SChessChangeResult Replay_NextStep()
         {
-            _currentReplayStep ++;
-            if (_currentReplayStep < _replayHistory.Count())
+            if (_currentReplayStep + 1 < _replayHistory.Count())
             {
+                _currentReplayStep ++;
                 SChessChangeResult chessRet = _replayHistory[_currentReplayStep];
                 AddChess(chessRet.AddChessList);
                 RemoveChess(chessRet.DeadChessList);
@@ -955,10 +959,9 @@ namespace TiaoQiRule
         {
             if (_currentReplayStep >= 0)
             {
-                SChessChangeResult chessRet = _replayHistory[_currentReplayStep];
-                // Swapping the lists turns the forward change into its inverse. This changes the
-                // stored entry, so the next replay of it swaps back.
-                Swap(chessRet.AddChessList, chessRet.DeadChessList);	// note!
+                // The inverse change is a new entry with the lists swapped; the stored entry stays as
+                // it was played.
+                SChessChangeResult chessRet = Reverse(_replayHistory[_currentReplayStep]);
                 AddChess(chessRet.AddChessList);
                 RemoveChess(chessRet.DeadChessList);
                 _currentReplayStep --;
@@ -967,10 +970,7 @@ namespace TiaoQiRule
             }
             else if (_replayHistory.Count() > 0)
             {
-                SChessChangeResult chessRet = _replayHistory[0];
-                Swap(chessRet.AddChessList, chessRet.DeadChessList);	// note!
-                
-                return chessRet;
+                return Reverse(_replayHistory[0]);
             }
             
             return null;
@@ -994,21 +994,88 @@ namespace TiaoQiRule
         {
             return _stepDataList;
         }
+        /// <summary>
+        /// 撤销最后一步并返回其反向变化；悔棋（isRetract）把这一步从历史中彻底删除，否则留给 RedoMove
+        /// </summary>
         public SChessChangeResult UndoMove(bool isRetract)
         {
-            return null;
+            if (!IsUndoEnable())
+            {
+                return null;
+            }
+            SChessChangeResult chessRet = Replay_PreviousStep();
+            if (isRetract)
+            {
+                DropHistoryAfter(_currentReplayStep);
+            }
+            RestoreTurn();
+            return chessRet;
         }
         public SChessChangeResult RedoMove()
         {
-            return null;
+            if (!IsRedoEnable())
+            {
+                return null;
+            }
+            SChessChangeResult chessRet = Replay_NextStep();
+            RestoreTurn();
+            return chessRet;
         }
         public bool IsUndoEnable()
         {
-            return false;
+            return _currentReplayStep >= 0;
         }
         public bool IsRedoEnable()
         {
-            return false;
+            return _currentReplayStep + 1 < _replayHistory.Count();
+        }
+
+        private SChessChangeResult Reverse(SChessChangeResult chessRet)
+        {
+            SChessChangeResult ret = new SChessChangeResult();
+            ret.AddChessList.AddRange(chessRet.DeadChessList);
+            ret.DeadChessList.AddRange(chessRet.AddChessList);
+            return ret;
+        }
+
+        private List<ChessRoute> CloneRoutes(List<ChessRoute> routes)
+        {
+            return routes.Select(r => r.Clone()).ToList();
+        }
+
+        /// <summary>
+        /// 删除 step 之后的所有步（及其路线记录）
+        /// </summary>
+        private void DropHistoryAfter(int step)
+        {
+            if (step + 1 < _replayHistory.Count())
+            {
+                _replayHistory.RemoveRange(step + 1, _replayHistory.Count() - step - 1);
+                _stepDataList.RemoveRange(step + 1, _stepDataList.Count() - step - 1);
+            }
+            if (step + 2 < _bestChessRouteHistory.Count())
+            {
+                _bestChessRouteHistory.RemoveRange(step + 2, _bestChessRouteHistory.Count() - step - 2);
+            }
+        }
+
+        /// <summary>
+        /// 按当前步恢复应走路线和回合计数
+        /// </summary>
+        private void RestoreTurn()
+        {
+            _bestChessRoute = CloneRoutes(_bestChessRouteHistory[_currentReplayStep + 1]);
+            StepOfGame = _currentReplayStep + 1;
+            TurnOfGame = 0;
+            TurnOfOnlyMoveKing = 0;
+            for (int i = 0; i <= _currentReplayStep; i ++)
+            {
+                if (((SMoveChessResult)_replayHistory[i]).StepOver)
+                {
+                    TurnOfGame ++;
+                    TurnOfOnlyMoveKing = IsKing(_stepDataList[i].From) ? TurnOfOnlyMoveKing + 1 : 0;
+                }
+            }
         }
         
         #region private field
