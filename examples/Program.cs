@@ -8,6 +8,7 @@ namespace Examples
         private static readonly Dictionary<string, Action> Examples = new Dictionary<string, Action>
         {
             { "tiaoqi", TiaoQiExample.Run },
+            { "log", LogExample.Run },
         };
 
         private static int Main(string[] args)

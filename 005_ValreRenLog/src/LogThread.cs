@@ -156,7 +156,7 @@ namespace ValreRen.Log
                 
                 // Name is <service>_<year>_<month>_<day>_<n>.log in the directory of the first
                 // file. Month and day are not zero-padded.
-                string mFileName = mDirectoryName+ "\\"+mServiceName+"_"
+                string mFileName = Path.Combine(mDirectoryName, mServiceName)+"_"
                                                     + DateTime.Now.Year.ToString()+"_"
                                                         +DateTime.Now.Month.ToString()+"_"
                                                             +DateTime.Now.Day.ToString()+"_"
@@ -353,7 +353,7 @@ namespace ValreRen.Log
                 // folder.
                 string strLog= System.Environment.CurrentDirectory;
 
-                strLog += "\\Log\\";
+                strLog = Path.Combine(strLog, "Log") + Path.DirectorySeparatorChar;
                 strLog += strServiceName;
                 strLog += "_";
                 strLog += DateTime.Now.Year.ToString();
@@ -365,7 +365,7 @@ namespace ValreRen.Log
 
 
                 // The directory must exist before Start opens the file for writing.
-                Directory.CreateDirectory(System.Environment.CurrentDirectory + "\\Log\\");
+                Directory.CreateDirectory(Path.Combine(System.Environment.CurrentDirectory, "Log"));
                 // Logging starts before any level is read, and every Enable flag stays false until
                 // its <level> entry is processed.
                 LogThread.Instance.Start(strLog, strServiceName);

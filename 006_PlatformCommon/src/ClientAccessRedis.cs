@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Sockets;
 using CSRedis;
 using ValreRen.Log;
@@ -25,7 +26,7 @@ namespace PlatformCommon
                     mHost = host;
                     mPort = port;
                 }
-                mRedisClient = new RedisClient(mHost, mPort);
+                mRedisClient = new RedisClient(new IPEndPoint(Dns.GetHostAddresses(mHost)[0], mPort));
                 if (password != "")
                 {
                     mPasswd = password;
@@ -51,7 +52,7 @@ namespace PlatformCommon
                     mHost = host;
                     mPort = port;
                 }
-                mRedisClient = new RedisClient(mHost, mPort);
+                mRedisClient = new RedisClient(new IPEndPoint(Dns.GetHostAddresses(mHost)[0], mPort));
                 if (password != "")
                 {
                     mRedisClient.Auth(password);

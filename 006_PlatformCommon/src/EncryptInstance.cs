@@ -141,7 +141,8 @@ namespace PlatformCommon
                 CryptoStream objCryptoStream = new CryptoStream(objMemoryStream, objDESCrypto.CreateDecryptor(mbyKey, mbyIV), CryptoStreamMode.Read);
                 System.IO.StreamReader objStreamReader = new System.IO.StreamReader(objCryptoStream);
 
-                return objStreamReader.ReadToEnd();
+                // 去掉 PaddingMode.Zeros 补上的 0
+                return objStreamReader.ReadToEnd().TrimEnd('\0');
 
             }
             catch (System.Exception e)

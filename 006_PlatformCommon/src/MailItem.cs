@@ -65,20 +65,25 @@ namespace PlatformCommon
         }
 
         /// <summary>
-        /// Only the fields read here are set. All others keep their current values.
+        /// Reads every field in the order Write writes them.
         /// </summary>
         public void Read(BinaryReader reader)
         {
             id = reader.ReadInt32();
-            sendtime = reader.ReadString();
+            uid = reader.ReadInt32();
             title = reader.ReadString();
             labelPic = reader.ReadString();
             content = reader.ReadString();
             btnUrl = reader.ReadString();
             sender = reader.ReadString();
-            uid = reader.ReadInt32();
             platform = reader.ReadInt32();
             hasAttach = reader.ReadBoolean();
+            goldCoin = reader.ReadInt32();
+            score = reader.ReadInt32();
+            ticket = reader.ReadInt32();
+            attachStatus = reader.ReadInt32();
+            creatime = reader.ReadString();
+            sendtime = reader.ReadString();
             award = reader.ReadString();
         }
     }

@@ -201,15 +201,9 @@ namespace PlatformCommon
                 {
                     if (State != TableState.Playing)
                     {
-                        PlayerList[seatID].LeaveTable();
-                        PlayerList[seatID] = null;
-                        // If clearing this seat leaves no one seated, the table goes back to
-                        // Empty.
-                        int count = GetOnlineCount();
-                        if (count <= 0)
-                        {
-                            SetState(TableState.Empty);
-                        }
+                        // The offline player leaves as by PlayerLeave: the seat is emptied, the
+                        // master passes on, and a table left with no one seated goes back to Empty.
+                        PlayerLeave(PlayerList[seatID], seatID);
                     }
                 }
             }

@@ -122,11 +122,13 @@ namespace PlatformCommon.Common
                 //遍历服务器的资产列表
                 for (int i = 0; i < serverAssetsList.Count; i++)
                 {
+                    bool found = false;
                     //遍历客户端的资产列表
                     for (int j = 0; j < clientAssetsList.Count; j++)
                     {
                         if (serverAssetsList[i].path == clientAssetsList[j].path)
                         {
+                            found = true;
                             if (serverAssetsList[i].md5 == clientAssetsList[j].md5)
                             {
                                 //如果MD5值一样，则删除客户端列表中的该项
@@ -140,13 +142,11 @@ namespace PlatformCommon.Common
                                 break;
                             }
                         }
-                        else
-                        {
-                            if (j == clientAssetsList.Count - 1)
-                            {
-                                downloadAssetsList.Add(serverAssetsList[i]);
-                            }
-                        }
+                    }
+                    //客户端没有的资产也要更新
+                    if (!found)
+                    {
+                        downloadAssetsList.Add(serverAssetsList[i]);
                     }
                 }
             }
@@ -191,8 +191,8 @@ namespace PlatformCommon.Common
 
         public bool HttpDownload(string url, string path)
         {
-            string temp = Path.GetDirectoryName(path) + "\\temp"; // 临时路径按 xxx/xx/xxx/downloading/vv.zip
-            string tempFile = temp + "\\" + Path.GetFileName(path) + ".temp"; //  xxx/xx/xxx/downloading/vv.zip.temp
+            string temp = Path.Combine(Path.GetDirectoryName(path), "temp"); // 临时路径按 xxx/xx/xxx/downloading/vv.zip
+            string tempFile = Path.Combine(temp, Path.GetFileName(path) + ".temp"); //  xxx/xx/xxx/downloading/vv.zip.temp
             Directory.CreateDirectory(temp);// 无目录则创建
            
             if (File.Exists(tempFile))

@@ -19,7 +19,7 @@ namespace PlatformCommon.Helper
                 }
                 else
                 {
-                    strs1 += ch.ToString().ToUpper();
+                    strs1 += ch.ToString();
                 }
             }
 
@@ -41,7 +41,7 @@ namespace PlatformCommon.Helper
                 }
                 else
                 {
-                    strs1 += ch.ToString().ToLower();
+                    strs1 += ch.ToString();
                 }
             }
             return strs1;
