@@ -9,6 +9,7 @@ namespace Examples
         {
             { "tiaoqi", TiaoQiExample.Run },
             { "log", LogExample.Run },
+            { "socket", SocketExample.Run },
         };
 
         private static int Main(string[] args)

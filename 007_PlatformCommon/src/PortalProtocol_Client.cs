@@ -372,9 +372,8 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            // The request carries only the method id. The reply comes back with the same ROOMLIST
-            // id, which OnReceive decodes.
-            writer.Write((int)PortalProtocolMethod.ROOMLIST);
+            // The request carries only the method id; the reply comes back as ROOMLIST.
+            writer.Write((int)PortalProtocolMethod.REQUESTROOMLIST);
 
             return SocketCommon.Utils.GetByteWrapped(ms.ToArray());
         }
@@ -383,7 +382,7 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            writer.Write((int)PortalProtocolMethod.VOTELIST);
+            writer.Write((int)PortalProtocolMethod.REQUESTVOTELIST);
 
             return SocketCommon.Utils.GetByteWrapped(ms.ToArray());
         }
@@ -392,7 +391,7 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            writer.Write((int)PortalProtocolMethod.VOTERECORDLIST);
+            writer.Write((int)PortalProtocolMethod.REQUESTVOTERECORDLIST);
             writer.Write(votetime);
 
             return SocketCommon.Utils.GetByteWrapped(ms.ToArray());
@@ -402,9 +401,8 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            // Votes are sent under the VOTERESULT id, the same id that OnReceive decodes as the
-            // vote reply.
-            writer.Write((int)PortalProtocolMethod.VOTERESULT);
+            // Votes are sent under the VOTE id; the reply comes back as VOTERESULT.
+            writer.Write((int)PortalProtocolMethod.VOTE);
             writer.Write(voteID);
             writer.Write(choice);
             writer.Write(VoteUnits);
@@ -417,8 +415,8 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            // Guesses are sent under the WCUPRESULT id. Its reply is an int and a string.
-            writer.Write((int)PortalProtocolMethod.WCUPRESULT);
+            // Guesses are sent under the WCUPGUESS id. Its reply, WCUPRESULT, is an int and a string.
+            writer.Write((int)PortalProtocolMethod.WCUPGUESS);
             writer.Write(ID);
             writer.Write(choice);
             writer.Write(VoteUnits);

@@ -45,6 +45,7 @@ namespace SocketCommon
 			currentReceivedLength = 0;
 			nextPackageOffset = 0;
 			nextPackageLength = 0;
+			HeadLength = 4;
 			mLeftStream = null;
 		}
 
@@ -58,10 +59,13 @@ namespace SocketCommon
 		{
 			if (receiveComplete)
 			{
-				if (HeadLength > length)
+				//包头还不完整：连同已留下的字节一起留着，等下次接收
+				int heldLength = mLeftStream == null ? 0 : (int)mLeftStream.Length;
+				if (heldLength + length < 4)
 				{
+					MemoryStream leftStream = mLeftStream ?? ryclmanager.GetStream();
 					Reset();
-					mLeftStream = ryclmanager.GetStream();
+					mLeftStream = leftStream;
 					mLeftStream.Write(data, offset, length);
 					return;
 				}

@@ -178,12 +178,10 @@ namespace SocketCommon
         {
             try
             {
-                // Waits up to 5 s for a free slot; on timeout it returns without posting an
-                // accept, so no further clients are accepted after that.
-                if (!mMaxAcceptedClients.WaitOne(5000))
+                // Waits for a free slot, logging every 5 s while the server is full.
+                while (!mMaxAcceptedClients.WaitOne(5000))
                 {
                     LogThread.Instance.FatalFormat("[SocketServer] mMaxAcceptedClients.WaitOne(5000) timeout!!! ");
-                    return;
                 }
 
                 // Always uses the one shared accept args; a false return means a synchronous
