@@ -10,6 +10,7 @@ namespace Examples
             { "tiaoqi", TiaoQiExample.Run },
             { "log", LogExample.Run },
             { "socket", SocketExample.Run },
+            { "server", ServerExample.Run },
         };
 
         private static int Main(string[] args)

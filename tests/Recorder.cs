@@ -37,6 +37,11 @@ namespace ValreRen.Tests
             get { lock (mCalls) { return mCalls.Select(c => c.Key).ToList(); } }
         }
 
+        public List<object[]> Calls(string method)
+        {
+            lock (mCalls) { return mCalls.Where(c => c.Key == method).Select(c => c.Value).ToList(); }
+        }
+
         /// <summary>
         /// 等到第 n 次（从 1 数）调用 method，返回它的参数
         /// </summary>

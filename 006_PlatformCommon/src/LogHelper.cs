@@ -16,7 +16,16 @@ namespace PlatformCommon
         public static log4net.ILog GetLogger(string fileName)
         {
             const string pattern = "%date [%thread] - %message%newline";
-            Hierarchy hierarchy = (Hierarchy)log4net.LogManager.CreateRepository(fileName);
+            Hierarchy hierarchy;
+            try
+            {
+                hierarchy = (Hierarchy)log4net.LogManager.CreateRepository(fileName);
+            }
+            catch (log4net.Core.LogException)
+            {
+                // 仓库已存在（同一张桌子的第二个日志对象）：沿用它和它的文件
+                return log4net.LogManager.GetLogger(fileName, fileName);
+            }
             TraceAppender tracer = new TraceAppender();
             PatternLayout patternLayout = new PatternLayout();
             patternLayout.ConversionPattern = pattern;

@@ -51,7 +51,7 @@ namespace ServerCommon
             }
             catch
             {
-                LogManager.GetLogger(repositoryName, loggerName);
+                rootRepository = LogManager.GetLogger(repositoryName, loggerName).Logger.Repository;
             }
 
             // Relative path, resolved against the process working directory.

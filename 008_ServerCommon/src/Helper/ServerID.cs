@@ -67,7 +67,7 @@ namespace ServerCommon.Helper
             maskLen = null;
             submask = null;
 
-            return dw[1]; //大类别标识
+            return dw[2]; //大类别标识
         }
         /// <summary>
         /// 把服务器ID字符串转换为整数
