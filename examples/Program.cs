@@ -11,8 +11,10 @@ namespace Examples
             { "log", LogExample.Run },
             { "socket", SocketExample.Run },
             { "server", ServerExample.Run },
+            { "controls", ControlsExample.Run },
         };
 
+        [STAThread]
         private static int Main(string[] args)
         {
             Action example;

@@ -79,11 +79,11 @@ namespace ValreRen.Controls
             {
                 for (int i = 0; i < this.StringDigital.Length; i++)
                 {
-                    int nI = 0;
+                    int nI = 10;
                     try
                     {
-                        // A character that is not a digit leaves nI at 0, so image 0 is drawn for
-                        // it.
+                        // A character that is not a digit, such as '-', leaves nI at 10, the
+                        // strip's '-' image.
                         nI = Convert.ToInt32(this.StringDigital.Substring(i, 1));
                     }
                     catch

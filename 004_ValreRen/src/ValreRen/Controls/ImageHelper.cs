@@ -5,7 +5,7 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using ValreRen.Controls.Properties;
-using ValreRen.PlatformCommon;
+using PlatformCommon;
 
 namespace ValreRen.Controls
 {
@@ -24,7 +24,7 @@ namespace ValreRen.Controls
         public static Bitmap GetHead(GamePlayer player)
         {
             Bitmap tResult = null;
-            if (player.GameState == GamePlayerState.Offline)
+            if (player.GameState == GamePlayerState.Disconnect)
             {
                 tResult = Resources.userBroken;
             }

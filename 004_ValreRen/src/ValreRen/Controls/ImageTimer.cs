@@ -7,7 +7,6 @@ using ValreRen.Controls.Properties;
 
 namespace ValreRen.Controls
 {
-    public delegate void DTimeOut();
     /// <summary>
     /// Two-digit countdown drawn from a digit strip over a clock background. Showing it restarts
     /// the count from TotalSeconds. It plays a tick sound while 10 to 1 seconds remain and raises

@@ -104,6 +104,16 @@ namespace ValreRen.Controls
             CloseForm();
         }
 
+        /// <summary>
+        /// The close button and the timed close come here: the form is hidden as any BaseForm is,
+        /// then closed, so FormClosing reports the slot.
+        /// </summary>
+        protected override void CloseForm()
+        {
+            base.CloseForm();
+            Close();
+        }
+
         private void PlatformMessageForm_Load(object sender, EventArgs e)
         {
             Thread thr = new Thread(new ThreadStart(AutoCloseForm));

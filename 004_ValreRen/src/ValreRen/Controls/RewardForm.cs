@@ -103,7 +103,7 @@ namespace ValreRen.Controls
                 lableRewardResult.Visible = true;
                 // Any Type other than NONE and Coin is shown as points. Count is shown as given,
                 // with no range check.
-                if (Type == RewardResult.NONE)
+                if (Type == RewardResult.None)
                 {
                     labelRNotice.Text = "很遗憾";
                     lableRewardResult.Text = "红包已抢完";
