@@ -62,6 +62,7 @@ namespace ValreRen.Tests
                 object[] chat = room.Received.WaitFor("OnReceiveRoomChat");
                 int token = (int)chat[0];
                 Assert.Equal(new object[] { token, 5, "张三", text, true }, chat);
+                Assert.True(Support.Until(() => room.Connected.Count == 1));
                 Assert.Equal(new[] { token }, room.Connected.ToArray());
 
                 room.Server.SendData(token, room.Protocol.GetByteRoomChat(token, 5, "房间", text + "!", false));
@@ -85,7 +86,7 @@ namespace ValreRen.Tests
                 client.OnSocketConnect += tag => connects++;
                 client.Connect(5000);
                 Assert.True(client.Connected);
-                Assert.Equal(1, connects);
+                Assert.True(Support.Until(() => connects == 1));
 
                 client.SendData(protocol.GetByteJoinTableReq(3, 1, "pw"));
                 object[] join = room.Received.WaitFor("OnReceiveJoinTableReq");
@@ -111,10 +112,11 @@ namespace ValreRen.Tests
                 Assert.True(link.CanSendData());
                 Assert.Equal("127.0.0.1:" + room.Port, link.GetAddress());
 
+                Assert.True(Support.Until(() => room.Connected.Count == 1));
                 room.Server.CloseSocket(room.Connected[0]);
                 Assert.True(Support.Until(() => disconnects == 1));
                 Assert.True(Support.Until(() => connects == 2 && link.CanSendData(), 15000));
-                Assert.Equal(2, room.Connected.Count);
+                Assert.True(Support.Until(() => room.Connected.Count == 2));
 
                 link.SendData(protocol.GetByteSetBetReq(2, 100));
                 Assert.Equal(new object[] { room.Connected[1], 2, 100 }, room.Received.WaitFor("OnReceiveSetBetReq"));
@@ -170,7 +172,7 @@ namespace ValreRen.Tests
                 Assert.True(Support.Until(() => room.Connected.Count == 2));
                 TcpClient c = new TcpClient("127.0.0.1", room.Port);
                 Thread.Sleep(7000);
-                Assert.Equal(2, room.Connected.Count);
+                Assert.True(Support.Until(() => room.Connected.Count == 2));
 
                 a.Close();
                 Assert.True(Support.Until(() => room.Connected.Count == 3, 8000));

@@ -11,6 +11,14 @@ namespace ValreRen.Tests
     /// </summary>
     internal static class Ui
     {
+        /// <summary>
+        /// 事件处理里的异常写到控制台，不弹出 Mono 的模态异常对话框（无人点击时测试会卡住）
+        /// </summary>
+        static Ui()
+        {
+            Application.ThreadException += (s, e) => Console.WriteLine(e.Exception);
+        }
+
         public static bool Pump(Func<bool> until, int timeoutMs = 5000)
         {
             Stopwatch watch = Stopwatch.StartNew();

@@ -45,7 +45,7 @@ namespace Patch
             try
             {
 
-                mPatchConfig = XUtils.XMLHelper.XMLDeSerialize<PatchConfig>("PatchConfig.xml");
+                mPatchConfig = PlatformCommon.XMLHelper.XMLDeSerialize<PatchConfig>("PatchConfig.xml");
 
                 mProgressBarAll.MaxValue = 110;
                 mProgressBarAll.Value = 0;
@@ -211,7 +211,7 @@ namespace Patch
                 try
                 {
                     Process p = new Process();
-                    p.StartInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "\\ValreRenGame.exe";
+                    p.StartInfo.FileName = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ValreRenGame.exe");
                     p.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
                     // The form closes only after the game process has started. If starting fails,
                     // the exception is swallowed and the window stays open.
