@@ -12,6 +12,7 @@ namespace Examples
             { "socket", SocketExample.Run },
             { "server", ServerExample.Run },
             { "controls", ControlsExample.Run },
+            { "vote", VoteExample.Run },
         };
 
         [STAThread]

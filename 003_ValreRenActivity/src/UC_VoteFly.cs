@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using PlatformCommon;
 using ValreRen.Activity.Properties;
 using ValreRen.Controls;
+using Controls.Item;
 using System.Text;
 
 namespace ValreRen.Activity
@@ -41,6 +42,7 @@ namespace ValreRen.Activity
 		TimeSpan TimingSpan;
 
 		PictureBox[] pcBoxs;
+		PictureBox mWinBox;
 		int sumVoteUnits;
 
 		public DEvent_Void _FOnClose;
@@ -103,25 +105,27 @@ namespace ValreRen.Activity
 		}
 		
 		/// <summary>
-		/// This constructor does not run Init; SetVote and the click handlers read record,
-		/// mLabelInfos and pcBoxs, which only Init builds.
+		/// The host's way in: sets the panel up as the other constructor does, with the host's
+		/// IActivity.
 		/// </summary>
 		public UC_VoteFly(IActivity activity)
 		{
 			InitializeComponent();
+			Init();
 			
 			mActivity = activity;
 		}
 
 		/// <summary>
 		/// Any exception is swallowed, so a failure midway leaves the panel partly updated.
-		/// ServerTime keeps whatever the last call set, or DateTime's default if none did.
+		/// The countdown starts from the server's time, as IActivity.GetServerTime gives it.
 		/// </summary>
 		public void SetVote(Vote vote)
 		{
 			try
 			{
 				this.mVote = vote;
+				this.ServerTime = this.mActivity.GetServerTime();
 				this.setTime();
 				this.Reset();
 				this.SetState();
@@ -269,7 +273,13 @@ namespace ValreRen.Activity
 
 				this.DisableVote();
 
+				// 去掉上一次的胜者标记
+				if (mWinBox != null)
+				{
+					mWinBox.Dispose();
+				}
 				PictureBox pboxWin = new PictureBox();
+				mWinBox = pboxWin;
 				switch((int)mVote.Result){
 					case 0:
 						panel_contestant1.Controls.Add(pboxWin);
@@ -524,6 +534,9 @@ namespace ValreRen.Activity
 						this.mLabelInfos[i][j].Visible = false;
 					}
 					continue;
+				}
+				for(int j=0;j<this.mLabelInfos[i].Length;j++){
+					this.mLabelInfos[i][j].Visible = true;
 				}
 
 				String[] Infos = choices[i].Split(' ');
