@@ -13,6 +13,7 @@ namespace Examples
             { "server", ServerExample.Run },
             { "controls", ControlsExample.Run },
             { "vote", VoteExample.Run },
+            { "majiang", MaJiangExample.Run },
         };
 
         [STAThread]

@@ -23,11 +23,12 @@ namespace MaJiangCommon
         }
 
         /// <summary>
-        /// Always returns 0 whatever tile id it receives.
+        /// The tile's face from its id, as Tile numbers its face images: id / 4 for the 34
+        /// ordinary faces, then 34 to 41 for the eight flowers (ids 136 to 143).
         /// </summary>
         protected int ConvertTile(int tile)
         {
-            return 0;
+            return tile < 136 ? tile / 4 : tile - 136 + 34;
         }
     }
 }

@@ -1,4 +1,3 @@
-using GameCard;
 using Controls.Item;
 
 namespace MaJiangCommon

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using MaJiangCommon.Controls.Item;
+using Controls.Item;
 
 namespace MaJiangCommon
 {

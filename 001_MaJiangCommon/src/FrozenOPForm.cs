@@ -112,9 +112,10 @@ namespace MaJiangCommon
             int iID1 = choice.TILE2;
             int iID2 = choice.TILE3;
             int iID3 = choice.TILE4;
-            int iSpecial = choice.SPECIAL;
+            // The low byte of SPECIAL is the tile to highlight; the high byte is the giver's seat.
+            int iSpecial = choice.SPECIAL & 0xFF;
             // A kong shows four copies of TILE1 and highlights index 3. Every other type drops
-            // TILE4 and keeps the choice's SPECIAL.
+            // TILE4 and keeps that tile index.
             if (choice.TYPE == FrozenType.FROZEN_DARKQUADRUPLET || choice.TYPE == FrozenType.FROZEN_LIGHTQUADRUPLET
                 || choice.TYPE == FrozenType.FROZEN_UPQUADRUPLET)
             {

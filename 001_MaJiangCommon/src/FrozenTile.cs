@@ -1,4 +1,3 @@
-using GameCard;
 using System.Drawing;
 
 namespace MaJiangCommon
@@ -96,9 +95,7 @@ namespace MaJiangCommon
             }
             
 
-            if (choice.TYPE == FrozenType.FROZEN_LIGHTQUADRUPLET
-                || choice.TYPE == FrozenType.FROZEN_DARKQUADRUPLET
-                || choice.TYPE == FrozenType.FROZEN_UPQUADRUPLET)
+            if (IsKong(choice.TYPE))
                 index = 3;
             else
                 tile4 = -1;
@@ -132,6 +129,13 @@ namespace MaJiangCommon
             _ptArrow.Offset(ptTemp);
             if (iArrowID < 0)
                 _bDrawArrow = false;
+        }
+
+        private static bool IsKong(FrozenType type)
+        {
+            return type == FrozenType.FROZEN_LIGHTQUADRUPLET
+                || type == FrozenType.FROZEN_DARKQUADRUPLET
+                || type == FrozenType.FROZEN_UPQUADRUPLET;
         }
 
         public void AddTile(int tileID)
@@ -184,7 +188,8 @@ namespace MaJiangCommon
             // 更新反扣箭头位置
             if (_Items.Count < 3)
                 return;
-            int index = Choice.SPECIAL & 0xFF;
+            // Same rule as the constructor: a kong's arrow stays on the fourth tile.
+            int index = IsKong(Choice.TYPE) ? 3 : Choice.SPECIAL & 0xFF;
             _ptArrow = GetItemByIndex(index).Position;
             Point ptTemp = new Point(0, 0);
             ptTemp.X = (_szItem.Width - (int)(_imgArrow.Width * _tileScale * scale)) / 2;

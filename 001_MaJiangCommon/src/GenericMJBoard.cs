@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using MaJiangCommon.Controls.Item;
+using Controls.Item;
 using ValreRen.Controls;
 
 
@@ -744,7 +744,7 @@ namespace MaJiangCommon
 			{
 				// Places the frozen-tile form so its bottom edge sits at the bottom-right corner
 				// of the local hand.
-				Point ptFOP = this.PointToScreen(this.Location);
+				Point ptFOP = this.PointToScreen(Point.Empty);
 				Rectangle testRectangle = _handTiles[0].GetGlobalRect();
 				Point ptOffset = new Point(testRectangle.Right, testRectangle.Bottom);
 				ptFOP.Offset(ptOffset);
@@ -908,8 +908,7 @@ namespace MaJiangCommon
 		/// </summary>
 		protected Point GetScreenPoint(Form form)
 		{
-			Point pnt = new Point(this.Left, this.Top);
-			Point pntRet = this.PointToScreen(pnt);
+			Point pntRet = this.PointToScreen(Point.Empty);
 			pntRet.X += (this.Width - form.Width) / 2;
 			pntRet.Y += (this.Height - form.Height) / 2;
 			return pntRet;
@@ -980,7 +979,7 @@ namespace MaJiangCommon
 				if(null==pTestP)
 					pTestP = testItem;
 				rectangle = pTestP.GetGlobalRect();
-				rectangle2.Intersect(rectangle);
+				rectangle2 = Union(rectangle2, rectangle);
 
 				testItem.OnMouseMove(pntTest);
 			}
@@ -991,14 +990,14 @@ namespace MaJiangCommon
 				testItem = ItemBase.s_pWatch;
 				if (null != testItem)
 				{
-					if (EItemState.eItemState_Down != testItem.State)
+					if (EItemState.eItemStatePress != testItem.State)
 					{
-						testItem.SetState(EItemState.eItemState_Normal);
+						testItem.SetState(EItemState.eItemStateNormal);
 						ItemBase pRet = testItem.OnSetStateNormal();
 						if (null != pRet)
 						{
 							rectangle = pRet.GetGlobalRect();
-							rectangle2.Intersect(rectangle);
+							rectangle2 = Union(rectangle2, rectangle);
 						}
 					}
 				}
@@ -1007,14 +1006,14 @@ namespace MaJiangCommon
 				testItem = ItemBase.s_pFocus;
 				if (null != testItem)
 				{
-					if (EItemState.eItemState_Down != testItem.State)
+					if (EItemState.eItemStatePress != testItem.State)
 					{
-						testItem.SetState(EItemState.eItemState_Normal);
+						testItem.SetState(EItemState.eItemStateNormal);
 						ItemBase pRet = testItem.OnSetStateNormal();
 						if (null != pRet)
 						{
 							rectangle = pRet.GetGlobalRect();
-							rectangle2.Intersect(rectangle);
+							rectangle2 = Union(rectangle2, rectangle);
 						}
 					}
 				}
@@ -1028,6 +1027,14 @@ namespace MaJiangCommon
 				System.Threading.Thread.Sleep(1);
 			}
 			base.OnMouseMove(e);
+		}
+
+		/// <summary>
+		/// 两块区域的并集，空的一块不算
+		/// </summary>
+		private static Rectangle Union(Rectangle a, Rectangle b)
+		{
+			return a.IsEmpty ? b : (b.IsEmpty ? a : Rectangle.Union(a, b));
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

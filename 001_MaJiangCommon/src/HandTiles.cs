@@ -132,15 +132,31 @@ namespace MaJiangCommon
             HasNewTile = false;
         }
 
+        /// <summary>
+        /// 手里是否有这张牌（同一个牌号）
+        /// </summary>
         public bool FindTile(Tile tile)
         {
-
-            return true;
+            foreach (ItemBase item in _Items)
+            {
+                if (((Tile)item).TileID == tile.TileID)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
+        /// <summary>
+        /// 出牌时间到时打出的牌号：刚摸的牌，没有则手里最后一张（新牌总在最后）；空手为 TileDef.InvalidTileID
+        /// </summary>
         public int AutoDiscard()
         {
-            return 0;
+            if (_Items.Count == 0)
+            {
+                return TileDef.InvalidTileID;
+            }
+            return ((Tile)_Items[_Items.Count - 1]).TileID;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using System;
-using ValreRen.Controls.Item;
+using Controls.Item;
 using ValreRen.Controls;
 using System.Drawing;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ValreRen.Controls.Item;
+using Controls.Item;
 using System.Drawing;
 using ValreRen.Controls;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
-using ValreRen.PlatformCommon.Data;
 using ValreRen.Controls;
-using Controls = ValreRen.Controls.Item;
+using Controls = Controls.Item;
 
 namespace MaJiangCommon
 {

@@ -1,5 +1,5 @@
 using System.IO;
-using ValreRen.Controls.Item;
+using Controls.Item;
 using System.Drawing;
 using ValreRen.Controls;
 

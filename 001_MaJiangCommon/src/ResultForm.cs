@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using MaJiangCommon.Properties;
 using ValreRen.Controls;
-using ValreRen.ClientCommon;
 namespace MaJiangCommon
 {
     public class ResultForm : Form

@@ -378,7 +378,7 @@ namespace MaJiangCommon
         //  鼠标点的逻辑
         public override Cursor OnMouseMove(Point point)
         {
-            SetState(EItemState.eItemState_Hover);
+            SetState(EItemState.eItemStateWatch);
 
             return null;
         }
@@ -388,8 +388,8 @@ namespace MaJiangCommon
         {
             // Down state is set only when the tile is not already hovered, so a press on a hovered
             // tile keeps the hover look.
-            if (_eState != EItemState.eItemState_Hover)
-                SetState(EItemState.eItemState_Down);
+            if (_eState != EItemState.eItemStateWatch)
+                SetState(EItemState.eItemStatePress);
         }
 
         //左键被放开
