@@ -84,7 +84,18 @@ namespace ValreRen.Tests
                     Assert.False(cache.SetKeyExpireTime("short", 1));
 
                     cache.ClearRedisCache("t1");
-                    Assert.True(Support.Until(() => !cache.CheckKeyExists("room:t1:count") && !cache.CheckKeyExists("room:t1:user")));
+                    Assert.False(cache.CheckKeyExists("room:t1:count"));
+                    Assert.False(cache.CheckKeyExists("room:t1:user"));
+                    // 删除在返回前完成：紧接着的应答对得上
+                    for (int round = 0; round < 150; round++)
+                    {
+                        cache.CreateKey("room:t2:count", round);
+                        cache.CreateKey("kept", 1);
+                        cache.ClearRedisCache("t2");
+                        Assert.False(cache.CheckKeyExists("room:t2:count"));
+                        Assert.True(cache.CheckKeyExists("kept"));
+                    }
+                    Assert.True(cache.DelKeysWithPattern("room:none*"));
 
                     cache.ReInit("127.0.0.1", port);
                     cache.CreateKey("again", 1);
@@ -162,7 +173,7 @@ namespace ValreRen.Tests
             HttpListener listener = Serve(served, requested, out prefix);
 
             string manifestName = "hotfix_" + Guid.NewGuid().ToString("N") + ".json";
-            string manifestPath = Application.StartupPath + "\\Release\\res\\version\\" + manifestName;
+            string manifestPath = Path.Combine(Application.StartupPath, "Release", "res", "version", manifestName);
             Directory.CreateDirectory(Path.GetDirectoryName(manifestPath));
             File.WriteAllText(manifestPath, Manifest(client.Select(c => new KeyValuePair<string, string>(dir + c.Key, c.Value)),
                 ",\"engineVersion\":\"1\",\"packageUrl\":\"" + prefix + "\",\"remoteManifestUrl\":\"" + prefix + "project.manifest\",\"remoteVersionUrl\":\"" + prefix + "version.json\",\"version\":\"1\""));
@@ -204,11 +215,11 @@ namespace ValreRen.Tests
         [Fact]
         public void PerTableLogFile()
         {
-            string name = "table_" + Guid.NewGuid().ToString("N");
-            log4net.ILog log = LogHelper.GetLogger(name);
+            string room = "room_" + Guid.NewGuid().ToString("N");
+            log4net.ILog log = LogHelper.GetLogger(room + "\\Table[1]");
             log.Info("开局");
             log.Debug("below the level");
-            string file = Directory.GetFiles(Environment.CurrentDirectory, "*" + name + "*", SearchOption.AllDirectories).Single();
+            string file = Directory.GetFiles(Path.Combine(Environment.CurrentDirectory, "Log", room), "Table[1]_*").Single();
             string text = Support.ReadShared(file);
             Assert.Contains("开局", text);
             Assert.DoesNotContain("below the level", text);

@@ -106,9 +106,12 @@ namespace ValreRen.Tests
             return "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
-        private static string LogText(string roomName)
+        /// <summary>
+        /// 日志文件夹 Log/&lt;folder&gt; 里名字合 pattern 的文件的全部内容；桌子的日志在 Log/&lt;房间&gt;/ 里
+        /// </summary>
+        private static string LogText(string folder, string pattern = "Table[1]_*")
         {
-            return string.Concat(Directory.GetFiles(Environment.CurrentDirectory, "*" + roomName + "*", SearchOption.AllDirectories).Select(Support.ReadShared));
+            return string.Concat(Directory.GetFiles(Path.Combine(Environment.CurrentDirectory, "Log", folder), pattern).Select(Support.ReadShared));
         }
 
         [Fact]
@@ -169,7 +172,7 @@ namespace ValreRen.Tests
         public void ServiceLogUsesTheConfigFile()
         {
             Directory.CreateDirectory("Config");
-            File.WriteAllText("Config\\ServerLog.cfg", "<log4net><appender name=\"file\" type=\"log4net.Appender.RollingFileAppender\">"
+            File.WriteAllText(Path.Combine("Config", "ServerLog.cfg"), "<log4net><appender name=\"file\" type=\"log4net.Appender.RollingFileAppender\">"
                 + "<file value=\"x\"/><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"%level %message%newline\"/></layout></appender>"
                 + "<root><level value=\"INFO\"/><appender-ref ref=\"file\"/></root></log4net>");
             Service service = new Service { ServiceName = "Svc" + Guid.NewGuid().ToString("N").Substring(0, 8) };
@@ -178,7 +181,7 @@ namespace ValreRen.Tests
             Assert.Same(service.Log, service.Log);
             Assert.NotNull(AService.GetLogger(service.ServiceName, "again", service.ServiceName));
 
-            string text = LogText(service.ServiceName);
+            string text = LogText("", service.ServiceName + "_*");
             Assert.Contains("INFO service started", text);
             Assert.DoesNotContain("below the level", text);
         }

@@ -168,7 +168,10 @@ namespace PlatformCommon
             lock (syncRdsObj)
             {
                 string[] keys = mRedisClient.Keys(pattern);
-                mRedisClient.DelAsync(keys);
+                if (keys.Length > 0)
+                {
+                    mRedisClient.Del(keys);
+                }
 
                 bRet = true;
             }

@@ -171,7 +171,7 @@ namespace PlatformCommon
     }
 
     /// <summary>
-    /// No member is 0, so default(Role) is not a named role.
+    /// No member is 0, so default(RoleDef) is not a named role.
     /// </summary>
     public enum RoleDef
     {

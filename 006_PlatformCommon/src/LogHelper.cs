@@ -43,7 +43,7 @@ namespace PlatformCommon
             roller.MaxSizeRollBackups = 10;
             roller.MaximumFileSize = "10MB";
             roller.StaticLogFileName = false;
-            roller.File = string.Format("Log\\{0}", fileName);
+            roller.File = Path.Combine("Log", fileName.Replace('\\', Path.DirectorySeparatorChar));
             roller.DatePattern = "_yyyyMMdd'.txt'";
             roller.ActivateOptions();
             hierarchy.Root.AddAppender(roller);

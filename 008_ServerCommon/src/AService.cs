@@ -55,7 +55,7 @@ namespace ServerCommon
             }
 
             // Relative path, resolved against the process working directory.
-            FileInfo fi = new FileInfo("Config\\ServerLog.cfg");//配置文件的位置
+            FileInfo fi = new FileInfo(Path.Combine("Config", "ServerLog.cfg"));//配置文件的位置
             XmlConfigurator.Configure(rootRepository, fi);
             foreach (IAppender a in rootRepository.GetAppenders())
             {
@@ -66,7 +66,7 @@ namespace ServerCommon
                     // With StaticLogFileName off, the date pattern is added to the file name,
                     // giving files like Log\<logFileName>_yyyyMMdd.txt that roll daily.
                     fileAppender.StaticLogFileName = false;
-                    fileAppender.File = string.Format(@"Log\{0}", logFileName);                    
+                    fileAppender.File = Path.Combine("Log", logFileName);                    
                     fileAppender.DatePattern = "_yyyyMMdd'.txt'";
                     // Required so the changed File and DatePattern take effect after
                     // configuration.

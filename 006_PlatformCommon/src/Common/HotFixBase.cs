@@ -44,7 +44,7 @@ namespace PlatformCommon.Common
         {
             try
             {
-                string resJson = File.ReadAllText(Application.StartupPath + "\\Release\\res\\version\\" + _hotFixFilePath); //从本地的版本清单文件中读信息
+                string resJson = File.ReadAllText(Path.Combine(Application.StartupPath, "Release", "res", "version", _hotFixFilePath)); //从本地的版本清单文件中读信息
                 JObject rss = (JObject)JsonConvert.DeserializeObject(resJson);
                 string assetsList = rss["assets"].ToString();
                 this.engineVersion = rss["engineVersion"].ToString();
