@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using ValreRen.Log;
 
 namespace Examples
@@ -19,7 +18,6 @@ namespace Examples
             LogThread.Instance.InfoFormat("room {0} opened", 1);
             LogThread.Instance.WarnFormat("table {0} is full", 7);
             LogThread.Instance.DebugFormat("not written: debug is off");
-            Thread.Sleep(500);
             LogThread.Instance.Stop();
 
             DateTime now = DateTime.Now;

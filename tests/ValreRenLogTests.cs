@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using ValreRen.Log;
 using Xunit;
 
@@ -25,15 +26,20 @@ namespace ValreRen.Tests
             log.WarnFormat("warn {0}");
             log.ErrorFormat("error {0}", 3);
             log.FatalFormat("fatal");
+            for (int i = 0; i < 1000; i++)
+            {
+                log.InfoFormat("line {0}", i);
+            }
+            // Stop 紧接着写日志：之前的每一行都在文件里，按顺序
+            log.Stop();
+            log.EnableInfo = log.EnableWarn = log.EnableError = log.EnableFatal = false;
 
             DateTime now = DateTime.Now;
             string file = Path.Combine(Environment.CurrentDirectory, "Log", service + "_" + now.Year + "_" + now.Month + "_" + now.Day + ".log");
-            Assert.True(Support.Until(() => Support.ReadShared(file).Contains("[Fatal]:fatal")));
-            string text = Support.ReadShared(file);
-            Assert.Contains("[Info]:info 2", text);
-            Assert.Contains("[Warn]:warn {0}", text);
-            Assert.Contains("[Error]:error 3", text);
-            Assert.DoesNotContain("[Debug]", text);
+            string[] lines = File.ReadAllLines(file).Select(l => l.Substring(l.IndexOf(" [") + 1)).ToArray();
+            Assert.Equal(new[] { "[Info]:info 2", "[Warn]:warn {0}", "[Error]:error 3", "[Fatal]:fatal" }, lines.Take(4));
+            Assert.Equal(Enumerable.Range(0, 1000).Select(i => "[Info]:line " + i), lines.Where(l => l.StartsWith("[Info]:line ")));
+            Assert.DoesNotContain(lines, l => l.StartsWith("[Debug]"));
             Directory.Delete(folder, true);
         }
 

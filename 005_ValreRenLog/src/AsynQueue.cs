@@ -5,14 +5,21 @@ using System.Threading;
 namespace ValreRen.Log
 {
     /// <summary>
-    /// 异步队列：入队的每一项按顺序在队列自己的后台线程上交给 ProcessItemFunction
+    /// 异步队列：入队的每一项按顺序在队列自己的后台线程上交给 ProcessItemFunction；
+    /// 去掉一个处理方法时，它先处理完之前入队的项，且返回时它不再有调用在运行
     /// </summary>
     public class AsynQueue<T>
     {
         private readonly Queue<T> mQueue = new Queue<T>();
         private readonly AutoResetEvent mSignal = new AutoResetEvent(false);
+        private readonly object mProcessLock = new object();
+        private Action<T> mHandler;
 
-        public event Action<T> ProcessItemFunction;
+        public event Action<T> ProcessItemFunction
+        {
+            add { lock (mProcessLock) { mHandler += value; } }
+            remove { lock (mProcessLock) { ProcessQueued(); mHandler -= value; } }
+        }
 
         public AsynQueue()
         {
@@ -34,22 +41,31 @@ namespace ValreRen.Log
         {
             while (mSignal.WaitOne())
             {
-                while (true)
+                lock (mProcessLock)
                 {
-                    T item;
-                    lock (mQueue)
+                    ProcessQueued();
+                }
+            }
+        }
+
+        // 调用方持有 mProcessLock
+        private void ProcessQueued()
+        {
+            while (true)
+            {
+                T item;
+                lock (mQueue)
+                {
+                    if (mQueue.Count == 0)
                     {
-                        if (mQueue.Count == 0)
-                        {
-                            break;
-                        }
-                        item = mQueue.Dequeue();
+                        break;
                     }
-                    Action<T> handler = ProcessItemFunction;
-                    if (handler != null)
-                    {
-                        handler(item);
-                    }
+                    item = mQueue.Dequeue();
+                }
+                Action<T> handler = mHandler;
+                if (handler != null)
+                {
+                    handler(item);
                 }
             }
         }
