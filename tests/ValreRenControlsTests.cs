@@ -274,9 +274,26 @@ namespace ValreRen.Tests
             first.Done();
             Assert.False(first.Visible);
             Assert.True(second.Visible);
+
+            // 排队的平台通知被点了文字而关闭：报告它的位置，下一个排队的窗口照样弹出
+            List<int> reported = new List<int>();
+            PlatformMessageForm notice = new PlatformMessageForm(new LobbyMessage { Text = "活动", Link = "" }, 4);
+            notice.setIsQueueForm(true);
+            notice.CallBackIndexEvent += i => reported.Add(i);
+            QueuedForm third = new QueuedForm();
+            third.setIsQueueForm(true);
+            WindowsControl.Instance.AddFuncInQueue(() => notice.Show());
+            WindowsControl.Instance.AddFuncInQueue(() => third.Show());
             second.Done();
+            Assert.True(notice.Visible);
+            Ui.Call(notice, "label_Content_Click", notice, EventArgs.Empty);
+            Application.DoEvents();
+            Assert.Equal(new[] { 4 }, reported.ToArray());
+            Assert.True(third.Visible);
+            third.Done();
             first.Dispose();
             second.Dispose();
+            third.Dispose();
             WindowsControl.Instance.ClearQueue();
         }
 

@@ -105,8 +105,8 @@ namespace ValreRen.Controls
         }
 
         /// <summary>
-        /// The close button and the timed close come here: the form is hidden as any BaseForm is,
-        /// then closed, so FormClosing reports the slot.
+        /// The close button, the timed close and a click on the text come here: the form is hidden as
+        /// any BaseForm is, then closed, so FormClosing reports the slot.
         /// </summary>
         protected override void CloseForm()
         {
@@ -152,7 +152,7 @@ namespace ValreRen.Controls
             {
                 //ignore
             }
-            this.Close();
+            CloseForm();
         }
 
         private void PlatformMessageForm_FormClosing(object sender, FormClosingEventArgs e)
