@@ -32,6 +32,7 @@ namespace ValreRen.Tests
             }
             // Stop 紧接着写日志：之前的每一行都在文件里，按顺序
             log.Stop();
+            // 库里别的代码也经这个单例写日志，停止后再写会抛出：关掉各级别
             log.EnableInfo = log.EnableWarn = log.EnableError = log.EnableFatal = false;
 
             DateTime now = DateTime.Now;
