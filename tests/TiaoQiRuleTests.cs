@@ -191,6 +191,8 @@ namespace ValreRen.Tests
 
             board.Replay_GotoStep(-1);
             Assert.Equal(start, Snapshot(board));
+            board.Replay_PreviousStep();
+            Assert.Equal(start, Snapshot(board));
             board.Replay_GotoStep(2);
             Assert.Equal(end, Snapshot(board));
 
