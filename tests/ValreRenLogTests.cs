@@ -53,16 +53,20 @@ namespace ValreRen.Tests
             {
                 fs.SetLength(1024L * 1024 * 200);
             }
+            // 同一天早先的一次运行已经写到 _2：这次滚动不覆盖它
+            DateTime now = DateTime.Now;
+            string earlier = Path.Combine(folder, "svc_" + now.Year + "_" + now.Month + "_" + now.Day + "_2.log");
+            File.WriteAllText(earlier, "earlier run");
             LogThread log = new LogThread();
             log.EnableInfo = true;
             Assert.True(log.Start(first, "svc"));
             log.InfoFormat("crosses the limit");
             log.InfoFormat("goes to the next file");
 
-            DateTime now = DateTime.Now;
-            string second = Path.Combine(folder, "svc_" + now.Year + "_" + now.Month + "_" + now.Day + "_2.log");
+            string second = Path.Combine(folder, "svc_" + now.Year + "_" + now.Month + "_" + now.Day + "_3.log");
             Assert.True(Support.Until(() => Support.ReadShared(second).Contains("goes to the next file")));
             Assert.DoesNotContain("crosses", Support.ReadShared(second));
+            Assert.Equal("earlier run", File.ReadAllText(earlier));
             log.Stop();
             Assert.Throws<ArgumentNullException>(() => log.InfoFormat("after stop"));
             Directory.Delete(folder, true);

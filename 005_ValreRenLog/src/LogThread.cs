@@ -9,7 +9,7 @@ namespace ValreRen.Log
     {
         /// <summary>
         /// Limit is 209,715,200. It is compared against mFileSize, which starts at the file's byte
-        /// length and then grows by each line's character count.
+        /// length and then grows by each line's byte count in the file's encoding.
         /// </summary>
         private const long MAX_FILE_SIZE = 1024 * 1024 * 200;//200M
 
@@ -18,7 +18,7 @@ namespace ValreRen.Log
         private StreamWriter mFile;
         /// <summary>
         /// The file opened by Start carries no number, so the first rollover writes file _2, the
-        /// next _3, and so on.
+        /// next _3, and so on; a number that an earlier run of the same day already used is skipped.
         /// </summary>
         private int mLogNumber=1;
 
@@ -141,7 +141,7 @@ namespace ValreRen.Log
             // Flushing after every line keeps the file current if the process ends abruptly.
             mFile.WriteLine(_info.Content);
             mFile.Flush();
-            mFileSize += _info.Content.Length;
+            mFileSize += mFile.Encoding.GetByteCount(_info.Content);
             Console.WriteLine(_info.Content);
 
             // The check runs after the write, so the line that crosses the limit stays in the old
@@ -150,19 +150,21 @@ namespace ValreRen.Log
             {
                 mFile.Close();
                 mFile = null;
-                mLogNumber++;
-              
-           
-                
-                // Name is <service>_<year>_<month>_<day>_<n>.log in the directory of the first
-                // file. Month and day are not zero-padded.
-                string mFileName = Path.Combine(mDirectoryName, mServiceName)+"_"
-                                                    + DateTime.Now.Year.ToString()+"_"
-                                                        +DateTime.Now.Month.ToString()+"_"
-                                                            +DateTime.Now.Day.ToString()+"_"
-                                                                +mLogNumber.ToString()
-                                                                    +".log";
-                // false overwrites any existing file with this name.
+                DateTime now = DateTime.Now;
+                string mFileName;
+                do
+                {
+                    mLogNumber++;
+                    // Name is <service>_<year>_<month>_<day>_<n>.log in the directory of the first
+                    // file. Month and day are not zero-padded.
+                    mFileName = Path.Combine(mDirectoryName, mServiceName)+"_"
+                                                        + now.Year.ToString()+"_"
+                                                            +now.Month.ToString()+"_"
+                                                                +now.Day.ToString()+"_"
+                                                                    +mLogNumber.ToString()
+                                                                        +".log";
+                }
+                while (File.Exists(mFileName));
                 mFile = new StreamWriter(mFileName, false);
                 mFileSize = 0;
                 
@@ -207,12 +209,13 @@ namespace ValreRen.Log
         /// </summary>
         private string GetNowString()
         {
-            return DateTime.Now.Year.ToString() + "-"
-                                                    + DateTime.Now.Month.ToString() + "-"
-                                                        + DateTime.Now.Day.ToString() + " "
-                                                            + DateTime.Now.Hour.ToString() + ":"
-                                                                + DateTime.Now.Minute.ToString() + ":"
-                                                                    + DateTime.Now.Second.ToString();
+            DateTime now = DateTime.Now;
+            return now.Year.ToString() + "-"
+                                                    + now.Month.ToString() + "-"
+                                                        + now.Day.ToString() + " "
+                                                            + now.Hour.ToString() + ":"
+                                                                + now.Minute.ToString() + ":"
+                                                                    + now.Second.ToString();
                                                                   
         }
         /// <summary>
@@ -355,12 +358,13 @@ namespace ValreRen.Log
 
                 strLog = Path.Combine(strLog, "Log") + Path.DirectorySeparatorChar;
                 strLog += strServiceName;
+                DateTime now = DateTime.Now;
                 strLog += "_";
-                strLog += DateTime.Now.Year.ToString();
+                strLog += now.Year.ToString();
                 strLog += "_";
-                strLog += DateTime.Now.Month.ToString();
+                strLog += now.Month.ToString();
                 strLog += "_";
-                strLog += DateTime.Now.Day.ToString();
+                strLog += now.Day.ToString();
                 strLog += ".log";
 
 
