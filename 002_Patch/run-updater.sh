@@ -1,7 +1,6 @@
 #!/usr/bin/env bash
 # 在 Xvfb 下于一个游戏文件夹里启动更新程序：把更新程序（002_Patch 的输出，含指向 127.0.0.1 的
 # PatchConfig.xml）和游戏替代品 stubs/ValreRenGame 放进这个文件夹，再在那里运行 Patch.exe。
-# 更新窗口居中显示，而它拖动窗口的 MouseMove 调用 user32（Mono 下没有），所以先把 X 指针移到角落（-noreset：X 服务器在最后一个客户端断开时不复位指针）。
 # 用法（先 dotnet build ValreRen.sln）：002_Patch/run-updater.sh <folder>
 set -e
 top=$(cd "$(dirname "$0")/.." && pwd)
@@ -10,4 +9,4 @@ mkdir -p "$folder"
 cp -r "$top"/002_Patch/bin/Debug/net48/. "$folder"/
 cp "$top"/stubs/ValreRenGame/bin/Debug/net48/ValreRenGame.exe "$folder"/
 cd "$folder"
-xvfb-run -a -s "-screen 0 1280x1024x24 -noreset" sh -c 'xdotool mousemove 0 0; mono Patch.exe'
+xvfb-run -a mono Patch.exe

@@ -97,12 +97,11 @@ namespace ValreRen.Tests
             string message = null;
             using (PatchForm form = new PatchForm())
             {
-                // 窗口不放在屏幕中央的 X 指针下：它拖动窗口的 MouseMove 调用 user32，Mono 下没有
-                form.StartPosition = FormStartPosition.Manual;
-                form.Location = new Point(0, 0);
                 Label label = (Label)Ui.Field(form, "label_Message");
                 label.TextChanged += (s, e) => message = label.Text;
                 form.Show();
+                // 不按键的鼠标移动不拖动窗口（拖动调用 user32，Mono 下没有）
+                Ui.Call(form, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 10, 10, 0));
                 Assert.True(Ui.Pump(() => form.IsDisposed, 20000));
             }
             Assert.True(Support.Until(() => Support.ReadShared(StartedFile).Contains("ValreRenGame started"), 10000));

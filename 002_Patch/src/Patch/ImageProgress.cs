@@ -69,12 +69,14 @@ namespace Patch
                 // fraction of the control.
                 e.Graphics.DrawImage(this.ValueImage, new Rectangle(0, 0, clientWidth, this.Height), new Rectangle(0, 0, valueWidth, this.ValueImage.Height), GraphicsUnit.Pixel);
 
-                if (this.Value > 100)
-                {
-                    this.Value = 100;
-                }
+                // Only the text is capped at 100; the stored value stays as it was set.
+                int percent = this.Value > 100 ? 100 : this.Value;
 
-                e.Graphics.DrawString(this.Value.ToString() + "%", this.Font, new SolidBrush(Color.FromArgb(47, 124, 100)), this.ClientRectangle, format);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(47, 124, 100)))
+                {
+                    e.Graphics.DrawString(percent.ToString() + "%", this.Font, brush, this.ClientRectangle, format);
+                }
+                format.Dispose();
 
             }
         }

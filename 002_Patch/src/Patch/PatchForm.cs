@@ -143,6 +143,7 @@ namespace Patch
         private void PatchOver(object patchmessage)
         {
             int reseconds = 1;
+            bool closed = false;
 
             do
             {
@@ -154,11 +155,10 @@ namespace Patch
                 UpdateMessage();
 
                 reseconds--;
-            } while (reseconds >= 0 && !mTimerAutoReset.WaitOne(1000));
+            } while (reseconds >= 0 && !(closed = mTimerAutoReset.WaitOne(1000)));
 
-            // After an early exit caused by closing, the form may already be disposed, so the game
-            // is not started again.
-            if (!this.IsDisposed)
+            // After an early exit caused by closing, the game is not started.
+            if (!closed && !this.IsDisposed)
             {
                 StartApp();
             }
@@ -279,10 +279,13 @@ namespace Patch
 
         private void PatchForm_MouseMove(object sender, MouseEventArgs e)
         {
-            ReleaseCapture();
-            // Sending a move command with the caption hit-test flag lets the user drag this
-            // borderless window.
-            SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
+            if (e.Button == MouseButtons.Left)
+            {
+                ReleaseCapture();
+                // Sending a move command with the caption hit-test flag lets the user drag this
+                // borderless window.
+                SendMessage(this.Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
+            }
         }
 
         protected override void Dispose(bool disposing)
