@@ -516,6 +516,11 @@ namespace ValreRen.Activity
 			
 			//加载金币
 			this.sumVoteUnits = 0;
+			// 上一次投票的票数不留到这一次
+			for (int j = 0; j < 4; j++)
+			{
+				this._VoteUnits[j] = 0;
+			}
 			// Indexes past 3 add extra keys that count toward sumVoteUnits but get no bar.
 			for (int j = 0; j < this.mVote.VoteUnits.Count; j++)
 			{
