@@ -50,6 +50,17 @@ namespace ValreRen.Tests
             protected override void _FOnClickStandUp(ItemBase pSender) { Clicked.Add(((Tile)pSender).TileID); }
         }
 
+        /// <summary>
+        /// 不设偏移的一排牌（游戏自己的牌组这样用）：按牌的大小排开
+        /// </summary>
+        private class Row : MJGroupContainer
+        {
+            public Row() : base(ETileOrientation.eTileOri_Down, 14)
+            {
+                _szItem = new Tile(0, 1f, ETileOrientation.eTileOri_Down, ETileState.eTileState_Up).ItemSize;
+            }
+        }
+
         private static Board Table(Form form, Point at)
         {
             ItemBase.s_pWatch = null;
@@ -294,6 +305,15 @@ namespace ValreRen.Tests
             result.AddTile(3);
             result.AddTile(7);
             Assert.Equal(result.GetItemByIndex(0).ItemSize.Width, result.GetItemByIndex(1).Position.X);
+
+            // 先缩放空的一排，发牌后再缩放：仍从原来的大小算起，间距不累积缩小
+            Row row = new Row();
+            row.SetSize(row.ItemSize, 0.5f);
+            row.AddItem(new Tile(1, 1f, ETileOrientation.eTileOri_Down, ETileState.eTileState_Up, 0.5f));
+            row.AddItem(new Tile(2, 1f, ETileOrientation.eTileOri_Down, ETileState.eTileState_Up, 0.5f));
+            int tileWidth = row.GetItemByIndex(1).Position.X;
+            row.SetSize(row.ItemSize, 0.5f);
+            Assert.Equal(tileWidth, row.GetItemByIndex(1).Position.X);
         }
 
         private static FrozenChoice Choice(FrozenType type, int t1, int t2, int t3, int t4, int special)

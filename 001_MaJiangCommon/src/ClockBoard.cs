@@ -33,7 +33,9 @@ namespace MaJiangCommon
 		}
 		public void NextTurn(int iChair, int iTimeValue)
 		{
-			// Cloned again each turn so rotations from earlier turns do not add up.
+			// Cloned again each turn so rotations from earlier turns do not add up; the last
+			// turn's copy is released.
+			_imgArrowRotate.Dispose();
 			_imgArrowRotate = (Image)_imgArrow.Clone();
 			imageTimer1.TotalSeconds = iTimeValue;
 			imageTimer1.Visible=true;

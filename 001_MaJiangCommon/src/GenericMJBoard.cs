@@ -834,7 +834,7 @@ namespace MaJiangCommon
 			{
 				if (null != _pFrozenOP)
 				{
-					_pFrozenOP.Hide();
+					_pFrozenOP.Close();
 					_pFrozenOP = null;
 				}
 				_showTiles[i].RemoveAll();

@@ -241,12 +241,13 @@ namespace MaJiangCommon
 
         /// <summary>
         /// Unscaled offsets and item size are captured on first call, so each scale applies to the
-        /// originals and repeated calls do not compound rounding.
+        /// originals and repeated calls do not compound rounding. A zero offset stays zero, since
+        /// CaculatePosition has since set _szOffset to the scaled item size.
         /// </summary>
         public override void SetSize(Size sz, float scale = 1f)
         {
 
-            if (_OldOffset.Width == 0 && _OldOffset.Height == 0)
+            if (_OldOffset.Width == 0 && _OldOffset.Height == 0 && _OldItem.Width == 0 && _OldItem.Height == 0)
             {
                 _OldOffset = _szOffset;
             }

@@ -234,7 +234,10 @@ namespace MaJiangCommon
                 // spans x 7 to 392, covering the name, score and grade columns. A value of -1
                 // draws no band.
                 int y = 112 + mMeIndex * h;
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(144, 199, 220)), new Rectangle(x, y, w, h));
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(144, 199, 220)))
+                {
+                    e.Graphics.FillRectangle(brush, new Rectangle(x, y, w, h));
+                }
             }
             Point p = new Point(0, 0);
             _resultTile.Draw(e.Graphics, p);

@@ -101,6 +101,11 @@ namespace MaJiangCommon
 
             SetTileDef();
             SetTileImg();
+            // SetTileImg gives the face offset at display scale 1; it becomes the new base and is
+            // scaled to the display scale as SetSize does.
+            _imgOldOffset = _imgOffset;
+            _imgOffset.X = (int)(_imgOldOffset.X * m_scale);
+            _imgOffset.Y = (int)(_imgOldOffset.Y * m_scale);
 
             // The factors are ratios between the face-up and standing art for each axis, and the
             // face image has its own height ratio.
