@@ -53,12 +53,16 @@ namespace ValreRen.Tests
             Assert.False(inner.SetState(EItemState.eItemStateWatch));
             centred.SetState(EItemState.eItemStateWatch);
             Assert.Equal(EItemState.eItemStateNormal, inner.State);
+            // 悬停后按下，按下的处理把它禁用：指针移到别的项上时它仍是禁用的
+            inner.SetState(EItemState.eItemStateWatch);
             inner.SetState(EItemState.eItemStatePress);
             Assert.Same(inner, ItemBase.s_pFocus);
             inner.SetState(EItemState.eItemStateDisable);
             Assert.Null(ItemBase.s_pFocus);
+            centred.SetState(EItemState.eItemStateWatch);
+            Assert.Equal(EItemState.eItemStateDisable, inner.State);
             Assert.Null(root.HitTest(new Point(65, 65), Point.Empty));
-            Assert.Equal(new[] { "in inner", "out inner" }, events.ToArray());
+            Assert.Equal(new[] { "in inner", "out inner", "in inner", "out inner" }, events.ToArray());
 
             using (Bitmap canvas = new Bitmap(800, 600))
             using (Graphics g = Graphics.FromImage(canvas))
@@ -132,6 +136,9 @@ namespace ValreRen.Tests
                 Assert.True(Ui.Same(Ui.Colors[1], Ui.PixelAt(span, 37, 20)));     // "01:02:03" 的第 2 个字符
                 Assert.True(Ui.Same(Ui.Colors[10], Ui.PixelAt(span, 62, 20)));    // ':'
                 Assert.True(Ui.Same(Ui.Colors[3], Ui.PixelAt(span, 177, 20)));
+                // 经 Width 改大小，各格也跟着重新排开
+                span.Width = 400;
+                Assert.True(Ui.Same(Ui.Colors[3], Ui.PixelAt(span, 360, 20)));
             }
         }
 

@@ -142,10 +142,14 @@ namespace Controls.Item
                 }
                 s_pFocus = this;
             }
-            // A disabled item cannot keep focus.
+            // A disabled item cannot keep focus or stay watched.
             if (_eState == EItemState.eItemStateDisable && s_pFocus == this)
             {
                 s_pFocus = null;
+            }
+            if (_eState == EItemState.eItemStateDisable && s_pWatch == this)
+            {
+                s_pWatch = null;
             }
 
             if (_eOldState != EItemState.eItemStateWatch && _eState == EItemState.eItemStateWatch && _OnMouseIn != null)

@@ -57,6 +57,10 @@ namespace Controls.Item
                 {
                     ItemBase.s_pWatch = null;
                 }
+                if(iBase == ItemBase.s_pFocus)
+                {
+                    ItemBase.s_pFocus = null;
+                }
             }
             _Items.Clear();
         }
@@ -220,6 +224,14 @@ namespace Controls.Item
             if (iIndex >= _Items.Count || iIndex < 0)
             {
                 return false;
+            }
+            if (_Items[iIndex] == ItemBase.s_pWatch)
+            {
+                ItemBase.s_pWatch = null;
+            }
+            if (_Items[iIndex] == ItemBase.s_pFocus)
+            {
+                ItemBase.s_pFocus = null;
             }
             _Items.RemoveAt(iIndex);
             return true;

@@ -53,9 +53,12 @@ namespace ValreRen.Controls
                 {
                     this.NumberImages[i] = new Bitmap(w, h);
 
-                    Graphics.FromImage(this.NumberImages[i]).DrawImage(
-                        _MergeImage, new Rectangle(0, 0, w, h),
-                        new Rectangle(w * i, 0, w, h), GraphicsUnit.Pixel);
+                    using (Graphics g = Graphics.FromImage(this.NumberImages[i]))
+                    {
+                        g.DrawImage(
+                            _MergeImage, new Rectangle(0, 0, w, h),
+                            new Rectangle(w * i, 0, w, h), GraphicsUnit.Pixel);
+                    }
                 }
             }
         }

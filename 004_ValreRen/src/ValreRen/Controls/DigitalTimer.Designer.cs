@@ -71,8 +71,10 @@ namespace ValreRen.Controls
                 for (int i = 0; i < NumberImages.Length; i++)
                 {
                     NumberImages[i] = new Bitmap(width, height);
-                    Graphics g = Graphics.FromImage(NumberImages[i]);
-                    g.DrawImage(_MergeImage, new Rectangle(0, 0, width, height), new Rectangle(width * i, 0, width, height), GraphicsUnit.Pixel);
+                    using (Graphics g = Graphics.FromImage(NumberImages[i]))
+                    {
+                        g.DrawImage(_MergeImage, new Rectangle(0, 0, width, height), new Rectangle(width * i, 0, width, height), GraphicsUnit.Pixel);
+                    }
                 }
             }
         }
@@ -103,6 +105,8 @@ namespace ValreRen.Controls
             if (mLeftSeconds <= 0)//时间到了
             {
                 this.Enabled = false;
+                StringTimeLeft = "00";
+                this.Invalidate();
                 if (null != OnTimeOutEvent)
                 {
                     OnTimeOutEvent();

@@ -101,12 +101,14 @@ namespace ValreRen.Controls
         {
             if (index >= 0)
             {
-                Brush brush = new SolidBrush(Color.Brown);
                 int x = (this.ImageWidth + this.Space) * (index % this.Column);
                 int y = (this.ImageHeight + this.Space) * (index / this.Row);
                 // The cell plus its spacing is filled behind the picture; index 7 gives a 24x24
                 // rectangle at (22,22) around the picture at (24,24).
-                e.Graphics.FillRectangle(brush, x, y, this.ImageWidth + 2 * this.Space, this.ImageHeight + 2 * this.Space);
+                using (Brush brush = new SolidBrush(Color.Brown))
+                {
+                    e.Graphics.FillRectangle(brush, x, y, this.ImageWidth + 2 * this.Space, this.ImageHeight + 2 * this.Space);
+                }
             }
         }
 

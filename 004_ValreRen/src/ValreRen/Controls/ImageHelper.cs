@@ -289,8 +289,12 @@ namespace ValreRen.Controls
             WebRequest tRequest = WebRequest.Create(url);
             WebResponse tResponse = tRequest.GetResponse();
             Stream tTransStream = tResponse.GetResponseStream();
-            Image tImage = Image.FromStream(tTransStream);
+            // The image keeps reading its stream for as long as it lives, so it gets its own copy
+            // of the bytes and the response is closed.
+            MemoryStream tImageStream = new MemoryStream();
+            tTransStream.CopyTo(tImageStream);
             tTransStream.Close();
+            Image tImage = Image.FromStream(tImageStream);
 
               return tImage;
         }

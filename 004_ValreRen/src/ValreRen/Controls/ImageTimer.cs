@@ -153,6 +153,8 @@ namespace ValreRen.Controls
                 // The timer is stopped before the event is raised, so a handler can restart the
                 // countdown without a stray tick.
                 Enabled = false;
+                StringTimeLeft = "00";
+                this.Invalidate();
                 if (OnTimeOutEvent != null)
                 {
                     OnTimeOutEvent();

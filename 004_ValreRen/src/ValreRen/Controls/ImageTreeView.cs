@@ -117,8 +117,10 @@ namespace ValreRen.Controls
                                     {
                                         TextureBrush tBrush = new TextureBrush(BGImage);
                                         mGraphics.FillRectangle(tBrush, ClientRectangle);
+                                        tBrush.Dispose();
                                     }
                                     mGraphics.DrawImage(tempBmp, 0, 0, tempBmp.Width, tempBmp.Height);
+                                    tempBmp.Dispose();
                                     g.DrawImage(mBitmap, 0, 0);
                                 }
                                 catch (Exception e)

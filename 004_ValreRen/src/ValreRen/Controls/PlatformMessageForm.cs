@@ -127,10 +127,16 @@ namespace ValreRen.Controls
             while (!this.mAutoClose.WaitOne(600000))
             {
                 // BeginInvoke on a disposed form throws, so no close is queued once the form is
-                // gone.
+                // gone, nor when the user closes it between the check and the call.
                 if (!IsDisposed)
                 {
-                    BeginInvoke(new ThreadStart(CloseForm));
+                    try
+                    {
+                        BeginInvoke(new ThreadStart(CloseForm));
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
                 }
             }
         }

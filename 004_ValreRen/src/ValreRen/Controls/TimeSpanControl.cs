@@ -40,7 +40,10 @@ namespace ValreRen.Controls
                 for (int i = 0; i < NumberImages.Length; i++)
                 {
                     NumberImages[i] = new Bitmap(w, h);
-                    Graphics.FromImage(NumberImages[i]).DrawImage(_MergeImage, new Rectangle(0, 0, w, h), new Rectangle(w * i, 0, w, h), GraphicsUnit.Pixel);
+                    using (Graphics g = Graphics.FromImage(NumberImages[i]))
+                    {
+                        g.DrawImage(_MergeImage, new Rectangle(0, 0, w, h), new Rectangle(w * i, 0, w, h), GraphicsUnit.Pixel);
+                    }
                 }
             }
         }
@@ -77,13 +80,19 @@ namespace ValreRen.Controls
             }
         }
         /// <summary>
-        /// Slot positions are recalculated only through this property. Resizing through Width,
-        /// Height, docking or a base-typed reference leaves them unchanged.
+        /// Slot positions are recalculated on every resize, through this property, Width, Height,
+        /// docking or a base-typed reference.
         /// </summary>
         public new Size Size
         {
             get { return base.Size; }
             set { base.Size = value; CalcNumberSize(); }
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            CalcNumberSize();
+            base.OnSizeChanged(e);
         }
         /// <summary> 
         /// 清理所有正在使用的资源。
