@@ -51,6 +51,10 @@ namespace ValreRen.Tests
                 Recorder<IRoomClientReceive> clientReceived = new Recorder<IRoomClientReceive>();
                 RoomProtocol_Client protocol = new RoomProtocol_Client(clientReceived.Receiver);
                 SocketClient client = new SocketClient();
+                // 先连一个没人听的端口：失败后重新 Init 再连，照样收发
+                client.Init("127.0.0.1", Support.FreePort(), protocol, null);
+                client.Connect(2000);
+                Assert.False(client.Connected);
                 bool disconnected = false;
                 client.OnSocketDisConnect += tag => disconnected = true;
                 client.Init("127.0.0.1", room.Port, protocol, null);
@@ -96,6 +100,8 @@ namespace ValreRen.Tests
                 Assert.Equal(new object[] { 0, 3, 1 }, clientReceived.WaitFor("OnReceiveJoinTableResult"));
                 client.Disconnect();
                 Assert.True(Support.Until(() => room.Disconnected.Count == 1));
+                // 断开后收发两个线程结束（结束时丢下各自的队列）
+                Assert.True(Support.Until(() => Ui.Field(client, "mSendQueue") == null && Ui.Field(client, "mReceiveQueue") == null));
             }
         }
 
@@ -122,6 +128,9 @@ namespace ValreRen.Tests
                 Assert.Equal(new object[] { room.Connected[1], 2, 100 }, room.Received.WaitFor("OnReceiveSetBetReq"));
                 link.DoTerminate();
                 Assert.False(link.CanReconnect());
+                // 重连的计时线程随之结束；还没连过的也能终止
+                Assert.True(Support.Until(() => !((Thread)Ui.Field(link, "mThread")).IsAlive));
+                new SocketServerClient().DoTerminate();
             }
         }
 
@@ -178,7 +187,25 @@ namespace ValreRen.Tests
                 Assert.True(Support.Until(() => room.Connected.Count == 3, 8000));
                 b.Close();
                 c.Close();
+                Assert.True(Support.Until(() => room.Disconnected.Count == 3));
+
+                // 关闭服务器：中止的 accept 不算一个连接，端口空出来可以再用
+                room.Server.Close();
+                Thread.Sleep(500);
+                Assert.Equal(0, room.Server.mConnectedSockets);
+                SocketServer again = new SocketServer(1, room.Protocol);
+                again.Start(room.Port);
+                again.Close();
             }
+        }
+
+        [Fact]
+        public void TokenMessageCarriesItsIdAndOnlyExpectedTypesAreRead()
+        {
+            byte[] match = SocketProtocol.GetByteMatchTokenID(7);
+            Assert.Equal(7, Utils.GetObject<int>(match, 12, BitConverter.ToInt32(match, 8)));
+            byte[] other = Utils.GetByte(new System.Text.StringBuilder("x"));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => Utils.GetObject<int>(other, 0, other.Length));
         }
     }
 }

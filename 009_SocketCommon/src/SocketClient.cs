@@ -192,6 +192,10 @@ namespace SocketCommon
 
 		public void Connect(object timeout)
 		{
+			// 上一次连接出错时设下的信号不留给这一次
+			mAutoConnectEvent.Reset();
+			mTimerAutoReset.Reset();
+
 			mReceiveAsyncEventArg = new SocketAsyncEventArgs();
 			mReceiveAsyncEventArg.SetBuffer(mBuffer, 0, mBuffer.Length);
 			mReceiveAsyncEventArg.UserToken = mSocketSend;
@@ -430,18 +434,19 @@ namespace SocketCommon
 					mReceiveAsyncEventArg = null;
 				}
 
-				if (mSocketSend != null && mSocketSend.Connected)
+				// 没有连上（连接失败或超时）的 socket 也关闭
+				if (mSocketSend != null)
 				{
 					try
 					{
 						mSocketSend.Shutdown(SocketShutdown.Both);
-						mSocketSend.Close();
 					}
 					catch
 					{
 					}
 					finally
 					{
+						mSocketSend.Close();
 						mSocketSend = null;
 					}
 				}

@@ -68,10 +68,14 @@ namespace SocketCommon
         private void _ExcuteSend(byte[] data)
         {
             // Spins in 10 ms steps until the previous send has completed and a connected socket
-            // and send args exist; before connecting, or after an error clears these, the send
-            // thread stays in this loop.
+            // and send args exist; after an error clears these, ProcessError ends the send thread
+            // and the data is dropped.
             while(!mSendComplete || mSocketSend == null || !mSocketSend.Connected || mSendAsyncEventArg == null)
             {
+                if (mSendTerminated)
+                {
+                    return;
+                }
                 Thread.Sleep(10);
             }
             // Cleared before SendAsync so that only one send is in flight on the shared event
@@ -388,6 +392,9 @@ namespace SocketCommon
                 mAutoConnectEvent.Set();
 
                 mTimerAutoReset.Set();
+                // The connection is over: the send and receive threads end.
+                mSendTerminated = true;
+                mReceiveTerminated = true;
 
                 if (mSendAsyncEventArg != null)
                 {
@@ -402,20 +409,20 @@ namespace SocketCommon
                     mReceiveAsyncEventArg = null;
                 }
 
-                // The socket is closed and set to null only if it is still connected; otherwise it
-                // is left as it is.
-                if (mSocketSend != null && mSocketSend.Connected)
+                // The socket is closed and set to null, connected or not, so a failed or timed-out
+                // connect leaves no open handle.
+                if (mSocketSend != null)
                 {
                     try
                     {
                         mSocketSend.Shutdown(SocketShutdown.Both);
-                        mSocketSend.Close();
                     }
                     catch
                     {
                     }
                     finally
                     {
+                        mSocketSend.Close();
                         mSocketSend = null;
                     }
                 }

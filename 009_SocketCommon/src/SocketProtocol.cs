@@ -6,9 +6,11 @@ namespace SocketCommon
 {
 	public class SocketProtocol
 	{
-		public static int MatchTokenID = "MatchTokenID".GetHashCode();
+		// 类型号是固定值（64 位 .NET Framework 上 "MatchTokenID"、"TokenMatched" 的 string.GetHashCode）：
+		// GetHashCode 随运行时与位数而变，两端各自算出的值可能不同
+		public static int MatchTokenID = 1722818513;
 
-		public static int TokenIDMatched = "TokenMatched".GetHashCode();
+		public static int TokenIDMatched = -258374923;
 
 		public static byte[] GetByteMatchTokenID(int tokenID)
 		{

@@ -164,11 +164,15 @@ namespace SocketCommon
             try
             {
                 mSocket.Shutdown(SocketShutdown.Both);
-                mSocket.Close();
             }
             catch
             {
                 
+            }
+            finally
+            {
+                // 监听的 socket 没有连接，Shutdown 可能抛出；照样关闭，释放端口
+                mSocket.Close();
             }
             #endregion
         }
@@ -203,18 +207,30 @@ namespace SocketCommon
         {
             try
             {
+                // A failed accept brings no client: its slot is given back and the next accept
+                // is posted.
+                if (e.SocketError != SocketError.Success)
+                {
+                    mMaxAcceptedClients.Release();
+                    return;
+                }
+
                 // Counted before Pop, so a failed Pop still leaves the count increased.
                 Interlocked.Increment(ref mConnectedSockets);
 
-                // Receive and send args are popped as a pair, so the two tokens for one connection
-                // can have different IDs; only the receive token's ID is reported.
-                SocketAsyncEventArgs tokenR = mReceivePool.Pop();
+                // Receive and send args are popped as a pair under one lock, the same lock that
+                // ReleaseToken pushes them back under, so both tokens of a connection have one ID.
+                SocketAsyncEventArgs tokenR, tokenS;
+                lock (mReceivePool)
+                {
+                    tokenR = mReceivePool.Pop();
+                    tokenS = mSendPool.Pop();
+                }
                 AsyncUserTokenR receiveToken = (AsyncUserTokenR)tokenR.UserToken;
                 receiveToken.Init();
                 receiveToken.Socket = e.AcceptSocket;
                 
 
-                SocketAsyncEventArgs tokenS = mSendPool.Pop();
                 AsyncUserTokenS sendToken = (AsyncUserTokenS)tokenS.UserToken;
                 sendToken.Init();
                 sendToken.Socket = e.AcceptSocket;
@@ -553,8 +569,11 @@ namespace SocketCommon
             try
             {
                 Interlocked.Decrement(ref mConnectedSockets);
-                mReceivePool.Push(argR);
-                mSendPool.Push(argS);
+                lock (mReceivePool)
+                {
+                    mReceivePool.Push(argR);
+                    mSendPool.Push(argS);
+                }
                 mMaxAcceptedClients.Release();
             }
             catch (Exception ex)

@@ -37,7 +37,13 @@ namespace SocketCommon
         public void DoTerminate()
         {
             this.mTerminate = true;
-            mSocketClient.Disconnect();
+            // 结束重连的计时线程
+            mTimerAutoReset.Set();
+            SocketClientEx client = mSocketClient;
+            if (client != null)
+            {
+                client.Disconnect();
+            }
         }
         public void SetConnectStatus(bool bConnecting)
         {
@@ -68,12 +74,12 @@ namespace SocketCommon
             this.mOnSocketDisConnect = disconnectEvent;
             this.mOnSocketTimeout = timeoutEvent;
 
+            // The connect blocks for up to 10 s on the caller's thread; the timer thread starts
+            // after it, so it cannot start a second connect meanwhile.
+            _doConnect();
+
             mThread = new Thread(new ThreadStart(OnTimer));
             mThread.Start();
-
-            // The connect blocks for up to 10 s on the caller's thread while the timer thread is
-            // already running.
-            _doConnect();
             return true;
         }
 

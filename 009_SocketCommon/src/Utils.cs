@@ -25,6 +25,8 @@ namespace SocketCommon
             MemoryStream memStream = new MemoryStream(buffer, offset, length);
 
             BinaryFormatter binFormatter = new BinaryFormatter();
+            // 只建出 T 所需的类型（见 ExpectedTypeBinder）
+            binFormatter.Binder = new ExpectedTypeBinder(typeof(T));
             T ret = (T)binFormatter.Deserialize(memStream);
             memStream.Close();
             return ret;
