@@ -206,6 +206,26 @@ namespace ValreRen.Tests
         }
 
         [Fact]
+        public void RecordsLeftAtTheirDefaults()
+        {
+            // 没设昵称的用户也能排序
+            List<UserInfo> users = new List<UserInfo> { new UserInfo { NickName = "乙" }, new UserInfo(), new UserInfo { NickName = "甲" } };
+            users.Sort();
+            Assert.Null(users[0].NickName);
+            // 没设 Rank 的投票记录照样写出、读回
+            Assert.Equal("", Read<VoteRecord>(Bytes(new VoteRecord())).Rank);
+            // 登录信息经数据契约传过去，各项都在
+            LoginInfo login = Filled<LoginInfo>();
+            System.Runtime.Serialization.DataContractSerializer serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(LoginInfo));
+            MemoryStream ms = new MemoryStream();
+            serializer.WriteObject(ms, login);
+            ms.Position = 0;
+            LoginInfo copy = (LoginInfo)serializer.ReadObject(ms);
+            Assert.Equal(new[] { login.Server, login.Name, login.Password, login.TokenStr }, new[] { copy.Server, copy.Name, copy.Password, copy.TokenStr });
+            Assert.Equal(login.LoginType, copy.LoginType);
+        }
+
+        [Fact]
         public void MailItemReadsWhatWriteWrote()
         {
             MailItem mail = RoundTrip<MailItem>();

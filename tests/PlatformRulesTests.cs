@@ -229,6 +229,9 @@ namespace ValreRen.Tests
             Vote copy = XMLHelper.GetObject<Vote>(binary, 0, binary.Length);
             Assert.Equal(vote.Name, copy.Name);
             Assert.Equal(vote.Winners[0].NickName, copy.Winners[0].NickName);
+            // 字节里不是投票记录所需的类型：不建出来
+            byte[] other = XMLHelper.GetByte(new System.Text.StringBuilder("x"));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => XMLHelper.GetObject<Vote>(other, 0, other.Length));
 
             UserBank bank = new UserBank { BankScore = 77, BankPassword = "pw", DueDate = new DateTime(2030, 1, 2) };
             byte[] data = XMLHelper.GetByteFromObject(bank);

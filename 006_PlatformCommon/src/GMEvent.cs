@@ -76,10 +76,10 @@ namespace PlatformCommon
         {
             writer.Write(GMEventID);
             writer.Write(UserID);
-            writer.Write(NickName);
-            writer.Write(RoomName);
+            writer.Write(NickName ?? string.Empty);
+            writer.Write(RoomName ?? string.Empty);
             writer.Write(TableID);
-            writer.Write(Content);
+            writer.Write(Content ?? string.Empty);
             // The time goes out as a 64-bit ToBinary value, which keeps the DateTime kind, and
             // FromBinary restores it in Read.
             writer.Write(CallTime.ToBinary());

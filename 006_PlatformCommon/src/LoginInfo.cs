@@ -23,20 +23,28 @@ namespace PlatformCommon
             this.LoginType = enLoginType.enLoginType_Normal;
         }
 
+        [DataMember]
         public string Server { get; set; }
 
+        [DataMember]
         public string Name { get; set; }
 
+        [DataMember]
         public string Password { get; set; }
 
+        [DataMember]
         public string UserIDstr { get; set; }
 
+        [DataMember]
         public string TimeStr { get; set; }
 
+        [DataMember]
         public string VersionStr { get; set; }
 
+        [DataMember]
         public string TokenStr { get; set; }
 
+        [DataMember]
         public enLoginType LoginType { get; set; }
     }
 }

@@ -85,6 +85,7 @@ namespace PlatformCommon
                 return TotalDraw + TotalWin + TotalLose;
             }
         }
+        [DataMember]
         public int VScoreChange
         {
             get;

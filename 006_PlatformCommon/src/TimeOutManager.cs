@@ -55,6 +55,8 @@ namespace PlatformCommon {
 				TimerData data = _TimerPool [i] as TimerData;
                 if (_RemoveList.Contains(data.TimerID))
                 {
+                    // 定时器已移除，它的 ID 也不必再留着
+                    _RemoveList.Remove(data.TimerID);
                     _TimerPool.RemoveAt(i);
                     continue;
                 }

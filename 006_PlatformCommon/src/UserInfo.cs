@@ -87,7 +87,8 @@ namespace PlatformCommon
 
             // String.CompareTo uses the current culture, so the order can differ between machines
             // with different locales.
-            return NickName.CompareTo(ta.NickName);
+            // string.Compare also takes a nickname that was never set (null sorts first).
+            return string.Compare(NickName, ta.NickName);
         }
 
         /// <summary>

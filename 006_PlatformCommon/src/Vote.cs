@@ -346,7 +346,8 @@ namespace PlatformCommon
         }
 
         /// <summary>
-        /// Rank is written as a length-prefixed string, and Read expects the same field order.
+        /// Rank is written as a length-prefixed string (empty when it was never set), and Read
+        /// expects the same field order.
         /// </summary>
         public void Write(BinaryWriter writer)
         {
@@ -355,7 +356,7 @@ namespace PlatformCommon
             writer.Write(VoteID);
             writer.Write(Choice);
             writer.Write(VoteUnits);
-            writer.Write(Rank);
+            writer.Write(Rank ?? string.Empty);
         }
         public void Read(BinaryReader reader)
         {
@@ -389,7 +390,7 @@ namespace PlatformCommon
         public void Write(BinaryWriter writer)
         {
             writer.Write(ScoreChanged);
-            writer.Write(Reason);
+            writer.Write(Reason ?? string.Empty);
         }
         public void Read(BinaryReader reader)
         {

@@ -36,21 +36,24 @@ namespace PlatformCommon
 
         public void AddFuncInQueue(WindowsViewCallBack callBackFunction, bool isTop = false)
         {
-            if (isTop)
+            lock (_windowsList)
             {
-                _windowsList.Insert(0, callBackFunction);
-                _isViewForm = true;
-                if (callBackFunction != null)
-                    callBackFunction();
-            }
-            else
-            {
-                _windowsList.Add(callBackFunction);
-                if (_windowsList.Count == 1 && _isFinish && !_isViewForm)
+                if (isTop)
                 {
+                    _windowsList.Insert(0, callBackFunction);
                     _isViewForm = true;
                     if (callBackFunction != null)
                         callBackFunction();
+                }
+                else
+                {
+                    _windowsList.Add(callBackFunction);
+                    if (_windowsList.Count == 1 && _isFinish && !_isViewForm)
+                    {
+                        _isViewForm = true;
+                        if (callBackFunction != null)
+                            callBackFunction();
+                    }
                 }
             }
         }

@@ -21,6 +21,8 @@ namespace PlatformCommon
             //缓冲区
             MemoryStream ms = new MemoryStream(buffer, offset, length);
             BinaryFormatter bf = new BinaryFormatter();
+            //只建出 T 所需的类型（见 SocketCommon.ExpectedTypeBinder）
+            bf.Binder = new SocketCommon.ExpectedTypeBinder(typeof(T));
 
             //对象反序列化
             T temp = (T)bf.Deserialize(ms);
@@ -87,11 +89,14 @@ namespace PlatformCommon
 
         public static T BinaryDeSerialize<T>(string file)
         {
-            Stream stm = File.Open(file, FileMode.Open);
-            BinaryFormatter fmt = new BinaryFormatter();
-            T obj = (T)fmt.Deserialize(stm);
-            stm.Close();
-            return obj;
+            //读不出时文件也关闭
+            using (Stream stm = File.Open(file, FileMode.Open))
+            {
+                BinaryFormatter fmt = new BinaryFormatter();
+                T obj = (T)fmt.Deserialize(stm);
+                stm.Close();
+                return obj;
+            }
         }
         #endregion
 
@@ -105,12 +110,15 @@ namespace PlatformCommon
 
         public static T XMLDeSerialize<T>(string file)
         {
-            FileStream fs = File.OpenRead(file);
-            XmlSerializer s = new XmlSerializer(typeof(T));
-            T obj = (T)s.Deserialize(fs);
-            fs.Close();
+            //读不出时文件也关闭
+            using (FileStream fs = File.OpenRead(file))
+            {
+                XmlSerializer s = new XmlSerializer(typeof(T));
+                T obj = (T)s.Deserialize(fs);
+                fs.Close();
 
-            return obj;
+                return obj;
+            }
         }
     }
 }

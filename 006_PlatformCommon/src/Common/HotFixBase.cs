@@ -201,18 +201,21 @@ namespace PlatformCommon.Common
             }
             try
             {
-                FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);//读写方式创建临时文件流对象,不存在创建
-                Stream ws = (System.Net.WebRequest.Create(url) as HttpWebRequest).GetResponse().GetResponseStream();
-                byte[] buffer = new byte[1024];
-                int bytelen = ws.Read(buffer, 0, buffer.Length);
-                //下载文件到本地
-                while (bytelen > 0)
+                //出错时两个流也都关闭
+                using (FileStream fs = new FileStream(tempFile, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))//读写方式创建临时文件流对象,不存在创建
+                using (Stream ws = (System.Net.WebRequest.Create(url) as HttpWebRequest).GetResponse().GetResponseStream())
                 {
-                    fs.Write(buffer, 0, bytelen);
-                    bytelen = ws.Read(buffer, 0, buffer.Length);
+                    byte[] buffer = new byte[1024];
+                    int bytelen = ws.Read(buffer, 0, buffer.Length);
+                    //下载文件到本地
+                    while (bytelen > 0)
+                    {
+                        fs.Write(buffer, 0, bytelen);
+                        bytelen = ws.Read(buffer, 0, buffer.Length);
+                    }
+                    fs.Close();
+                    ws.Close();
                 }
-                fs.Close();
-                ws.Close();
                 if (File.Exists(path))
                 {
                     File.Delete(path);
