@@ -418,9 +418,6 @@ namespace SocketCommon
 			try
 			{
 				mReceiveHelper.Reset();
-
-				mAutoConnectEvent.Set();
-				mTimerAutoReset.Set();
                 
 				if (mSendAsyncEventArg != null)
 				{
@@ -450,6 +447,11 @@ namespace SocketCommon
 						mSocketSend = null;
 					}
 				}
+
+				// 关完 socket、停了计时线程才唤醒 Connect：调用方随后重新 Init、Connect，新的 socket
+				// 和计时线程不受这里影响
+				mTimerAutoReset.Set();
+				mAutoConnectEvent.Set();
 
 				if (timeout)
 				{

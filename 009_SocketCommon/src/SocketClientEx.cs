@@ -387,11 +387,6 @@ namespace SocketCommon
             try
             {
                 mReceiveHelper.Reset();
-                // Wakes a caller blocked in Connect so it does not wait out the full timeout after
-                // an error.
-                mAutoConnectEvent.Set();
-
-                mTimerAutoReset.Set();
                 // The connection is over: the send and receive threads end.
                 mSendTerminated = true;
                 mReceiveTerminated = true;
@@ -426,6 +421,13 @@ namespace SocketCommon
                         mSocketSend = null;
                     }
                 }
+
+                // Wakes a caller blocked in Connect so it does not wait out the full timeout after
+                // an error; only now, so the caller cannot set up a new socket that this call
+                // would then close.
+                mAutoConnectEvent.Set();
+
+                mTimerAutoReset.Set();
 
                 // Exactly one of the timeout or disconnect events is raised on each call.
                 if (timeout)

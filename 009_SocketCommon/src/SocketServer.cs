@@ -163,16 +163,19 @@ namespace SocketCommon
             #region socket 服务终止
             try
             {
-                mSocket.Shutdown(SocketShutdown.Both);
+                try
+                {
+                    mSocket.Shutdown(SocketShutdown.Both);
+                }
+                finally
+                {
+                    // 监听的 socket 没有连接，Shutdown 可能抛出；照样关闭，释放端口
+                    mSocket.Close();
+                }
             }
             catch
             {
                 
-            }
-            finally
-            {
-                // 监听的 socket 没有连接，Shutdown 可能抛出；照样关闭，释放端口
-                mSocket.Close();
             }
             #endregion
         }
