@@ -151,7 +151,6 @@ namespace ValreRen.Log
                 mFile.Close();
                 mFile = null;
                 DateTime now = DateTime.Now;
-                string mFileName;
                 do
                 {
                     mLogNumber++;
@@ -169,8 +168,6 @@ namespace ValreRen.Log
                 mFileSize = 0;
                 
             }
-            _info = null;
-           
         } 
         #endregion
 
@@ -225,8 +222,7 @@ namespace ValreRen.Log
         {
             if (this.EnableDebug == true)
             {
-                string time = GetNowString();
-                string head = time + " [Debug]:";
+                string head = GetNowString() + " [Debug]:";
                 // This overload appends the text verbatim, so braces are not treated as format
                 // placeholders.
                 AddLog(LogType.LOG_DBUG, head +  format);
@@ -379,11 +375,11 @@ namespace ValreRen.Log
                 {
                     for (int i = 0; i < nodeList.Count; ++i)
                     {
-                        XmlNode nodelogegory = nodeList[i];
+                        XmlNode levelNode = nodeList[i];
 
-                        if (nodelogegory != null)
+                        if (levelNode != null)
                         {
-                            XmlAttributeCollection attributes = nodelogegory.Attributes;
+                            XmlAttributeCollection attributes = levelNode.Attributes;
                             if (attributes != null)
                             {
 
