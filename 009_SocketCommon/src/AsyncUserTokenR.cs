@@ -45,7 +45,7 @@ namespace SocketCommon
 
 		public bool Timeout()
 		{
-			return true && DateTime.Now - TimeStamp > TimeSpan.FromSeconds(30);
+			return DateTime.Now - TimeStamp > TimeSpan.FromSeconds(30);
 		}
 	}
 }

@@ -27,8 +27,8 @@ namespace SocketCommon
 		//剩余流
 		private MemoryStream mLeftStream;
 
-		private RecyclableMemoryStreamManager ryclmanager = new RecyclableMemoryStreamManager();
-		private RecyclableMemoryStreamManager ryclmanager2 = new RecyclableMemoryStreamManager();
+		private RecyclableMemoryStreamManager leftStreamManager = new RecyclableMemoryStreamManager();
+		private RecyclableMemoryStreamManager receivedStreamManager = new RecyclableMemoryStreamManager();
         
 		public ReceiveHelper()
 		{
@@ -63,7 +63,7 @@ namespace SocketCommon
 				int heldLength = mLeftStream == null ? 0 : (int)mLeftStream.Length;
 				if (heldLength + length < 4)
 				{
-					MemoryStream leftStream = mLeftStream ?? ryclmanager.GetStream();
+					MemoryStream leftStream = mLeftStream ?? leftStreamManager.GetStream();
 					Reset();
 					mLeftStream = leftStream;
 					mLeftStream.Write(data, offset, length);
@@ -89,7 +89,7 @@ namespace SocketCommon
 					receiveComplete = true;
 					return;
 				}
-				receivedStream = ryclmanager2.GetStream();
+				receivedStream = receivedStreamManager.GetStream();
 				int contentLength = length - HeadLength;
 				containsNextPackage = contentLength > currentPackageLength;
 				if (currentPackageLength > contentLength)

@@ -135,7 +135,7 @@ namespace SocketCommon
 						}
 						else
 						{
-							Log.Debug(string.Format("{0}", "SendData"));
+							Log.Debug("SendData");
 						}
 						mSendComplete = false;
 						byte[] buffer;
@@ -235,7 +235,7 @@ namespace SocketCommon
 				}
 				else
 				{
-					Log.Error(string.Format("{0}", "ProcessError in Connect"));
+					Log.Error("ProcessError in Connect");
 				}
 				ProcessError(true);
 			}
@@ -245,8 +245,8 @@ namespace SocketCommon
 		{
 			if (e.SocketError == SocketError.Success)
 			{
-				Thread mThreadTimer = new Thread(OnTimer);
-				mThreadTimer.Start();
+				Thread timerThread = new Thread(OnTimer);
+				timerThread.Start();
 
 				StartReceive(mReceiveAsyncEventArg);
 
@@ -265,7 +265,7 @@ namespace SocketCommon
 				}
 				else
 				{
-					Log.Error(string.Format("{0}", "ProcessError in OnConnect"));
+					Log.Error("ProcessError in OnConnect");
 				}
 				ProcessError();
 			}
@@ -326,7 +326,7 @@ namespace SocketCommon
 			}
 			else
 			{
-				Log.Error(string.Format("{0}", msg));
+				Log.Error(msg);
 			}
 		}
 

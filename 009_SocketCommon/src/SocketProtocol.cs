@@ -27,14 +27,14 @@ namespace SocketCommon
 
 			byte[] bufTotal = BitConverter.GetBytes(len);
 
-			MemoryStream mStream = new MemoryStream(bufTotal.Length + len);
-			mStream.Write(bufTotal, 0, bufTotal.Length);
-			mStream.Write(bufType, 0, bufType.Length);
-			mStream.Write(bufValueLen, 0, bufValueLen.Length);
-			mStream.Write(bufValue, 0, bufValue.Length);
+			MemoryStream stream = new MemoryStream(bufTotal.Length + len);
+			stream.Write(bufTotal, 0, bufTotal.Length);
+			stream.Write(bufType, 0, bufType.Length);
+			stream.Write(bufValueLen, 0, bufValueLen.Length);
+			stream.Write(bufValue, 0, bufValue.Length);
 
-			byte[] buffer = mStream.ToArray();
-			mStream.Close();
+			byte[] buffer = stream.ToArray();
+			stream.Close();
 
 			return buffer;
 		}
@@ -48,12 +48,12 @@ namespace SocketCommon
 
 			byte[] bufTotal = BitConverter.GetBytes(len);
 
-			MemoryStream mStream = new MemoryStream(bufTotal.Length + len);
-			mStream.Write(bufTotal, 0, bufTotal.Length);
-			mStream.Write(bufType, 0, bufType.Length);
+			MemoryStream stream = new MemoryStream(bufTotal.Length + len);
+			stream.Write(bufTotal, 0, bufTotal.Length);
+			stream.Write(bufType, 0, bufType.Length);
 
-			byte[] buffer = mStream.ToArray();
-			mStream.Close();
+			byte[] buffer = stream.ToArray();
+			stream.Close();
 
 			return buffer;
 		}

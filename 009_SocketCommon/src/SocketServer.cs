@@ -75,24 +75,22 @@ namespace SocketCommon
             {
                 // The token ID is also the index into both arg lists, which lets SendData and
                 // CloseSocket find a connection by its ID.
-                int tmpi = i;
-
                 #region Receive Async Event Args
                 arg = new SocketAsyncEventArgs();
                 arg.Completed += new EventHandler<SocketAsyncEventArgs>(IO_Completed);
-                arg.UserToken = new AsyncUserTokenR(tmpi);
+                arg.UserToken = new AsyncUserTokenR(i);
                 mBufferManager.SetBuffer(arg);
                 mReceivePool.Push(arg);
-                mReceiveEventArgList[tmpi] = arg;
+                mReceiveEventArgList[i] = arg;
                 #endregion
 
                 #region Send Async Event Args
                 arg = new SocketAsyncEventArgs();
                 arg.Completed += new EventHandler<SocketAsyncEventArgs>(IO_Completed);
-                arg.UserToken = new AsyncUserTokenS(tmpi);
+                arg.UserToken = new AsyncUserTokenS(i);
                 //因为每次发送数据的大小可能会不同，所以发送通道这里先不分配内存块
                 mSendPool.Push(arg);
-                mSendEventArgList[tmpi] = arg;
+                mSendEventArgList[i] = arg;
                 #endregion
             }
         }
@@ -223,22 +221,22 @@ namespace SocketCommon
 
                 // Receive and send args are popped as a pair under one lock, the same lock that
                 // ReleaseToken pushes them back under, so both tokens of a connection have one ID.
-                SocketAsyncEventArgs tokenR, tokenS;
+                SocketAsyncEventArgs argR, argS;
                 lock (mReceivePool)
                 {
-                    tokenR = mReceivePool.Pop();
-                    tokenS = mSendPool.Pop();
+                    argR = mReceivePool.Pop();
+                    argS = mSendPool.Pop();
                 }
-                AsyncUserTokenR receiveToken = (AsyncUserTokenR)tokenR.UserToken;
+                AsyncUserTokenR receiveToken = (AsyncUserTokenR)argR.UserToken;
                 receiveToken.Init();
                 receiveToken.Socket = e.AcceptSocket;
                 
 
-                AsyncUserTokenS sendToken = (AsyncUserTokenS)tokenS.UserToken;
+                AsyncUserTokenS sendToken = (AsyncUserTokenS)argS.UserToken;
                 sendToken.Init();
                 sendToken.Socket = e.AcceptSocket;
 
-                StartReceive(tokenR);
+                StartReceive(argR);
 
                 if (OnSocketConnect != null)
                 {
