@@ -135,7 +135,7 @@ namespace TiaoQiRule
         private bool SearchEatPath(int x, int y, int dx, int dy, ChessRoute chessRoute, List<ChessRoute> bestChessRoute)
         {
             SChessData fromChessData = chessRoute.FromChess.Clone();                // 起始位置的棋子数据
-            SChessData EattenChess = new SChessData();											   // 被吃的棋子数据
+            SChessData eatenChess = new SChessData();											   // 被吃的棋子数据
             SChessData nextStepChess = new SChessData();								  // 被吃棋子下一步的棋子数据
             bool bResult = false;
             // Soldier reach is 1; a king uses the board width as an upper bound.
@@ -161,8 +161,8 @@ namespace TiaoQiRule
 
             for (int wMul = 1; wMul < wDis + 1; wMul++)
             {
-                EattenChess.mPoint = new Point(x + (dx * wMul), y + (dy * wMul));
-                nextStepChess.mPoint = new Point(EattenChess.mPoint.X + dx, EattenChess.mPoint.Y + dy);
+                eatenChess.mPoint = new Point(x + (dx * wMul), y + (dy * wMul));
+                nextStepChess.mPoint = new Point(eatenChess.mPoint.X + dx, eatenChess.mPoint.Y + dy);
                 
                 // The landing square must be on the board too, so the scan stops one square before
                 // the edge.
@@ -171,19 +171,19 @@ namespace TiaoQiRule
                     break;
                 }
 
-                EChessType chessType = _chessMap[EattenChess.mPoint.Y][EattenChess.mPoint.X];
+                EChessType chessType = _chessMap[eatenChess.mPoint.Y][eatenChess.mPoint.X];
                 EChessColor chessColor = GetChessColor(chessType);
-                EattenChess.ChessColor = chessColor;
-                EattenChess.ChessType = chessType;
+                eatenChess.ChessColor = chessColor;
+                eatenChess.ChessType = chessType;
                 
                 // A piece already taken in this chain blocks the line; it cannot be jumped a
                 // second time.
-                if (chessRoute.EatRoute.FindLast((SChessData c)=>c.Equals(EattenChess)) != null)
+                if (chessRoute.EatRoute.FindLast((SChessData c)=>c.Equals(eatenChess)) != null)
                 {
                     break;
                 }
 
-                if (chessColor == EChessColor.eChessColor_None || EattenChess.Equals(fromChessData))  // 节点不是棋子（起始位置已空出）
+                if (chessColor == EChessColor.eChessColor_None || eatenChess.Equals(fromChessData))  // 节点不是棋子（起始位置已空出）
                 {
                     continue;
                 }
@@ -208,7 +208,7 @@ namespace TiaoQiRule
             if (bResult)
             {
                 ChessRoute _chessRoute = chessRoute.Clone();
-                _chessRoute.EatRoute.Add(EattenChess); 				// 记录被吃棋子
+                _chessRoute.EatRoute.Add(eatenChess); 				// 记录被吃棋子
                 _chessRoute.MyRoute.Add(nextStepChess);				// 记录棋子路径
                 bestChessRoute.Add(_chessRoute);				// 保存路径
 
@@ -230,7 +230,7 @@ namespace TiaoQiRule
                         }
                         
                         ChessRoute chessRoute2 = chessRoute.Clone();
-                        chessRoute2.EatRoute.Add(EattenChess); 				// 记录被吃棋子
+                        chessRoute2.EatRoute.Add(eatenChess); 				// 记录被吃棋子
                         chessRoute2.MyRoute.Add(chessData);				// 记录棋子路径
                         bestChessRoute.Add(chessRoute2);				// 保存路径
                     }
@@ -291,8 +291,8 @@ namespace TiaoQiRule
             {
                 maxDis = 1;
             }
-            SChessData SrcChessData = new SChessData();
-            SrcChessData.mPoint = chess.mPoint;			// 记录起始路线
+            SChessData srcChessData = new SChessData();
+            srcChessData.mPoint = chess.mPoint;			// 记录起始路线
             SChessData destChessData = new SChessData();
             for (int i = 1; i < maxDis + 1; i ++)
             {
@@ -306,7 +306,7 @@ namespace TiaoQiRule
                 
                 ChessRoute chessRoute = new ChessRoute();
                 chessRoute.FromChess = chess.Clone();
-                chessRoute.MyRoute.Add(SrcChessData);
+                chessRoute.MyRoute.Add(srcChessData);
                 chessRoute.MyRoute.Add(destChessData.Clone());
                 bestChessRoute.Add(chessRoute);
             }
@@ -324,8 +324,8 @@ namespace TiaoQiRule
             // With Black = 1 and White = 2, 3 - color gives the other side, e.g. 3 - 1 = 2.
             EChessColor rivalChessColor = (EChessColor)(3 - (int)color);
 
-            bool bFoundChessRoute = false;
-            bool bFoundEatPath = false;						    // 是否已有走子路径
+            bool bFoundEatRoute = false;
+            bool bFoundMovePath = false;						    // 是否已有走子路径
             int maxCnt = 0;											    // 能吃棋子的最大数目
 
             List<SChessData>sChessDataList = GetChessList(rivalChessColor);		// 对手棋子列表
@@ -342,23 +342,23 @@ namespace TiaoQiRule
                         _bestChessRoute.Add(chessRoute.Clone());
                     }
                     maxCnt = cnt;
-                    bFoundChessRoute = true;
+                    bFoundEatRoute = true;
                 }
                 else
                 {
-                    if ((!bFoundChessRoute))		    // 目前未搜索到吃棋路径
+                    if ((!bFoundEatRoute))		    // 目前未搜索到吃棋路径
                     {
                         tempChessRouteList.Clear();
                         if (SearchMoveRoute(sChessData, ref tempChessRouteList))	// 存在最新着法路径
                         {
-                            if ((!bFoundEatPath))		// 目前最优路径内无吃法路径，则覆盖最优路径
+                            if ((!bFoundMovePath))		// 目前最优路径内无着法路径，则覆盖最优路径
                             {
                                 _bestChessRoute.Clear();
                                 foreach (ChessRoute chessRoute in tempChessRouteList)
                                 {
                                     _bestChessRoute.Add(chessRoute.Clone());
                                 }
-                                bFoundEatPath = true;
+                                bFoundMovePath = true;
                                 continue;
                             }
                         } else {
@@ -377,7 +377,7 @@ namespace TiaoQiRule
                 }
             }
     
-            if ((bFoundEatPath || bFoundChessRoute))  // 存在路线
+            if ((bFoundMovePath || bFoundEatRoute))  // 存在路线
             {
                 moveResult = EMoveResult.eMoveResult_None;
             }
@@ -493,8 +493,7 @@ namespace TiaoQiRule
                         sChessData.ChessColor = EChessColor.eChessColor_White;
                         sChessData.ChessType = EChessType.eChessType_WhiteSoldier;
                     }
-                    Point pt = new Point(X, Y);
-                    sChessData.mPoint = pt;
+                    sChessData.mPoint = new Point(X, Y);
                     _chessMap[Y][X] = sChessData.ChessType;
                     sChessDataList.Add(sChessData);
                 }
@@ -532,8 +531,7 @@ namespace TiaoQiRule
 
         public bool _IsCoordOnBoard(int x, int y, Size gridSz)
         {
-            bool bResult = (x >= 0) && (x < gridSz.Width) && (y >= 0) && (y < gridSz.Height);
-            return bResult;
+            return (x >= 0) && (x < gridSz.Width) && (y >= 0) && (y < gridSz.Height);
         }
 		
         public bool IsCoordOnBoard(SChessCoord coord)
@@ -558,7 +556,7 @@ namespace TiaoQiRule
             
             SMoveChessResult result = new SMoveChessResult();
             
-            SChessData EattenChess = new SChessData();                  // 被吃棋子数据
+            SChessData eatenChess = new SChessData();                  // 被吃棋子数据
             bool bOneStepOver = true;                                                  // 走完了
             bool bEatChess = false;                                                    // 吃了棋子
             
@@ -586,7 +584,7 @@ namespace TiaoQiRule
                 if (chessRoute.EatRoute.Count > 0) //吃到了棋子
                 {
                     bEatChess = true;
-                    EattenChess = chessRoute.EatRoute[0];
+                    eatenChess = chessRoute.EatRoute[0];
                 }
                 
                 if (chessRoute.EatRoute.Count > 1)
@@ -600,7 +598,7 @@ namespace TiaoQiRule
 
             if (bEatChess)
             {
-                result.DeadChessList.Add(EattenChess);
+                result.DeadChessList.Add(eatenChess);
             }
             // The mover's old square is put in DeadChessList so that replay can restore it.
             result.DeadChessList.Add(fromChess);   // 自己离棋的棋子数据要记录，回放的时候还原。
@@ -671,9 +669,6 @@ namespace TiaoQiRule
             
             StepOfGame ++;
 
-            SChessChangeResult ret = new SChessChangeResult();
-            ret.AddChessList = result.DeadChessList;
-            ret.DeadChessList = result.AddChessList;
             _replayHistory.Add(result);
             _currentReplayStep ++;
 
@@ -912,8 +907,7 @@ namespace TiaoQiRule
         /// </summary>
         public void Replay_GotoStep(int stepIdx)
         {
-            int curStep = _currentReplayStep;
-            int delta = stepIdx - curStep;
+            int delta = stepIdx - _currentReplayStep;
             if (delta > 0)
             {
                 while (delta > 0)
