@@ -40,12 +40,7 @@ namespace ServerCommon.Helper
             dw[1] = (dwServerID >> (maskLen[0] + maskLen[1])) & submask[2];
             dw[2] = (dwServerID >> (maskLen[0])) & submask[1];
             dw[3] = dwServerID & submask[0];
-            string Serverstr = string.Format("{0}-{1}-{2}-{3}", dw[3], dw[2], dw[1], dw[0]);
-
-            maskLen = null;
-            submask = null;
-
-            return Serverstr;
+            return string.Format("{0}-{1}-{2}-{3}", dw[3], dw[2], dw[1], dw[0]);
         }
 
         /// <summary>
@@ -63,9 +58,6 @@ namespace ServerCommon.Helper
             dw[1] = (dwServerID >> (maskLen[0] + maskLen[1])) & submask[2];
             dw[2] = (dwServerID >> (maskLen[0])) & submask[1];
             dw[3] = dwServerID & submask[0];
-   
-            maskLen = null;
-            submask = null;
 
             return dw[2]; //大类别标识
         }
@@ -109,11 +101,7 @@ namespace ServerCommon.Helper
 
             // Each part should be 0–255; a larger part carries into the next byte because uint
             // arithmetic here wraps without a check.
-            uint dwID = value[3] * 256u * 256u * 256u + value[2] * 256u * 256u + value[1] * 256u + value[0];
-
-            value = null;
-
-            return dwID;
+            return value[3] * 256u * 256u * 256u + value[2] * 256u * 256u + value[1] * 256u + value[0];
         }
 
 
@@ -150,11 +138,7 @@ namespace ServerCommon.Helper
                 }
             }
 
-            uint dType = value[1]; //大类别标识
-
-            value = null;
-
-            return dType;
+            return value[1]; //大类别标识
         }
 
     }

@@ -25,8 +25,7 @@ namespace ServerCommon.Helper
             string result = string.Empty;
             for(int i = 0;i<length;i++)
             {
-                // 26 matches the number of entries in mCodes; adding letters means changing both.
-                result += mCodes[mRandom.Next(26)];
+                result += mCodes[mRandom.Next(mCodes.Length)];
             }
             return result;
         }
