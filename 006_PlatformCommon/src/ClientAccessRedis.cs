@@ -58,9 +58,9 @@ namespace PlatformCommon
                     mRedisClient.Auth(password);
                 }
             }
-            catch (Exception jr)
+            catch (Exception e)
             {
-                LogThread.Instance.ErrorFormat("[ClientAccessRedis] ReInit() exception: " + jr.ToString());
+                LogThread.Instance.ErrorFormat("[ClientAccessRedis] ReInit() exception: " + e.ToString());
             }
         }
 

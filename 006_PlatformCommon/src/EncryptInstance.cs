@@ -36,7 +36,6 @@ namespace PlatformCommon
         public string Encode(string pToEncrypt)
         {
             DESCryptoServiceProvider objDESCrypto = new DESCryptoServiceProvider();
-            int keyLen = objDESCrypto.KeySize;
             try
             {
                 System.IO.MemoryStream objMemoryStream = new System.IO.MemoryStream();
@@ -98,7 +97,6 @@ namespace PlatformCommon
             DESCryptoServiceProvider objDESCrypto = new DESCryptoServiceProvider();
             objDESCrypto.Mode = CipherMode.ECB;
             objDESCrypto.Padding = PaddingMode.Zeros;
-            int keyLen = objDESCrypto.KeySize;
             try
             {
                 System.IO.MemoryStream objMemoryStream = new System.IO.MemoryStream();

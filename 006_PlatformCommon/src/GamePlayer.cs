@@ -372,7 +372,7 @@ namespace PlatformCommon
             {
                 return -1;
             }
-            int cp = (int)PlayerType.CompareTo(player.PlayerType);
+            int cp = PlayerType.CompareTo(player.PlayerType);
             if (cp != 0)
                 return cp;
             cp = player.relation.CompareTo(relation);

@@ -48,9 +48,6 @@ namespace PlatformCommon
         [DataMember] public string btnUrl { get; set; }
         #endregion
 
-        /// <summary>
-        /// This member has no description comment, unlike the others.
-        /// </summary>
         [DataMember]
         public string addReason { get; set; }
     }

@@ -18,13 +18,13 @@ namespace PlatformCommon
         /// </summary>
         public static kMatch getMatchTypeByTableName(string tableName)
         {
-            foreach (string mString in hourMatchTableNameList)
+            foreach (string name in hourMatchTableNameList)
             {
                 // Converts the list index to a kMatch through its name, so every index here must
                 // have a kMatch member with that value or Enum.GetName returns null and Parse
                 // throws.
-                if (mString == tableName)
-                    return (kMatch)Enum.Parse(typeof(kMatch), Enum.GetName(typeof(kMatch), hourMatchTableNameList.IndexOf(mString)));
+                if (name == tableName)
+                    return (kMatch)Enum.Parse(typeof(kMatch), Enum.GetName(typeof(kMatch), hourMatchTableNameList.IndexOf(name)));
             }
             return kMatch.none;
         }
@@ -40,17 +40,13 @@ namespace PlatformCommon
         public int SignCount;
         public int SignCost;
         public bool IsSignUp;
-        /// <summary>
-        /// Arguments are stored in order: start time, end time, sign-up count, sign-up cost,
-        /// whether this player has signed up.
-        /// </summary>
-        public CHourMatch(string s1, string s2, int s3, int s4, bool s5)
+        public CHourMatch(string startTime, string endTime, int signCount, int signCost, bool isSignUp)
         {
-            StartTime = s1;
-            EndTime = s2;
-            SignCount = s3;
-            SignCost = s4;
-            IsSignUp = s5;
+            StartTime = startTime;
+            EndTime = endTime;
+            SignCount = signCount;
+            SignCost = signCost;
+            IsSignUp = isSignUp;
         }
     }
 }

@@ -24,17 +24,17 @@ namespace PlatformCommon
         }
         public Statistic()
         { }
-        public Statistic(Statistic _staistic)
+        public Statistic(Statistic statistic)
         {
-            ScoreChanged = _staistic.ScoreChanged;
-            VPointChanged = _staistic.VPointChanged;
-            LevelChanged = _staistic.LevelChanged;
-            TotalDraw = _staistic.TotalDraw;
-            TotalWin = _staistic.TotalWin;
-            TotalLose = _staistic.TotalLose;
-            TotalEscape = _staistic.TotalEscape;
-            VScoreChange = _staistic.VScoreChange;
-            GameTime = _staistic.GameTime;
+            ScoreChanged = statistic.ScoreChanged;
+            VPointChanged = statistic.VPointChanged;
+            LevelChanged = statistic.LevelChanged;
+            TotalDraw = statistic.TotalDraw;
+            TotalWin = statistic.TotalWin;
+            TotalLose = statistic.TotalLose;
+            TotalEscape = statistic.TotalEscape;
+            VScoreChange = statistic.VScoreChange;
+            GameTime = statistic.GameTime;
         }
         [DataMember]
         public int ScoreChanged

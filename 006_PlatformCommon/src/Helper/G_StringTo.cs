@@ -7,13 +7,12 @@ namespace PlatformCommon.Helper
     {
         public static string toLower(string strs)
         {
-            string strs1 = strs;
-            char[] strunch = strs1.ToCharArray();
-            Regex reg2 = new Regex("[A-Z]");
-            strs1 = "";
-            foreach (char ch in strunch)
+            char[] chars = strs.ToCharArray();
+            Regex reg = new Regex("[A-Z]");
+            string strs1 = "";
+            foreach (char ch in chars)
             {
-                if (reg2.IsMatch(ch.ToString()))
+                if (reg.IsMatch(ch.ToString()))
                 {
                     strs1 += ch.ToString().ToLower();
                 }
@@ -29,13 +28,12 @@ namespace PlatformCommon.Helper
         }
         public static string toUpper(string strs)
         {
-            string strs1 = strs;
-            char[] strunch = strs1.ToCharArray();
-            Regex reg2 = new Regex("[a-z]");
-            strs1 = "";
-            foreach (char ch in strunch)
+            char[] chars = strs.ToCharArray();
+            Regex reg = new Regex("[a-z]");
+            string strs1 = "";
+            foreach (char ch in chars)
             {
-                if (reg2.IsMatch(ch.ToString()))
+                if (reg.IsMatch(ch.ToString()))
                 {
                     strs1 += ch.ToString().ToUpper();
                 }
