@@ -25,7 +25,7 @@ namespace PlatformCommon
             // follows. It is written little-endian by BinaryWriter, so each code must stay unique
             // and must match the value the client expects. The fields after it must be read in
             // exactly this order.
-            writer.Write(-1570317466);
+            writer.Write((int)PortalProtocolMethod.BUYHOURMATCHTICKET);
             writer.Write(tokenID);
             writer.Write(score);
             writer.Write(type);
@@ -42,7 +42,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1819617582);
+            writer.Write((int)PortalProtocolMethod.BUYITEM);
             writer.Write(tokenID);
             writer.Write(type);
             writer.Write(score);
@@ -53,7 +53,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1737331110);
+            writer.Write((int)PortalProtocolMethod.CHANGEBANKSCORE);
             writer.Write(tokenID);
             writer.Write(score);
             return Utils.GetByteWrapped(output.ToArray());
@@ -63,7 +63,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-713524847);
+            writer.Write((int)PortalProtocolMethod.CHANGEHEADINFOR);
             writer.Write(tokenID);
             // userID is written as a 64-bit value, 8 bytes, unlike the 4-byte ints around it. The
             // receiver must read it with ReadInt64.
@@ -76,7 +76,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1661102376);
+            writer.Write((int)PortalProtocolMethod.COMMONERROR);
             writer.Write(errCode);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -85,7 +85,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(94731579);
+            writer.Write((int)PortalProtocolMethod.EXCHANGEVSCORE2SCORE);
             writer.Write(tokenID);
             writer.Write(VScore);
             return Utils.GetByteWrapped(output.ToArray());
@@ -95,7 +95,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1390512301);
+            writer.Write((int)PortalProtocolMethod.GETROOMINFOACK);
             writer.Write(ret);
             // The RoomInfo record is written right after the result code, even when ret signals
             // failure. info must therefore not be null, or Write throws before any bytes are
@@ -108,7 +108,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-530203165);
+            writer.Write((int)PortalProtocolMethod.ITEMANDBANKNOTI);
             // The count is written before the items so the receiver knows how many records to
             // read. An empty list still writes a count of 0, so the bank and member-level fields
             // that follow stay in place.
@@ -129,7 +129,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1189705106);
+            writer.Write((int)PortalProtocolMethod.LAMPMESSAGE);
             writer.Write(messageType);
             writer.Write(color);
             writer.Write(sizeType);
@@ -141,7 +141,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(842111200);
+            writer.Write((int)PortalProtocolMethod.LOBBYMESSAGE);
             writer.Write(messageList.Count);
             foreach (LobbyMessage message in messageList)
             {
@@ -154,7 +154,7 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(ms, Encoding.UTF8);
-            writer.Write(-2089235455);
+            writer.Write((int)PortalProtocolMethod.LOGINRESULT);
             returnInfo.Write(writer);
             return Utils.GetByteWrapped(ms.ToArray());
         }
@@ -163,7 +163,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-60118638);
+            writer.Write((int)PortalProtocolMethod.MAILACTACK);
             writer.Write(ret);
             writer.Write(actionState);
             writer.Write(index);
@@ -176,7 +176,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-2056411144);
+            writer.Write((int)PortalProtocolMethod.MAILRETURN);
             // A bool is written as a single byte, 1 for true and 0 for false. Both strings are
             // always sent, whatever the value of success, so the layout never changes.
             writer.Write(success);
@@ -189,7 +189,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1297437745);
+            writer.Write((int)PortalProtocolMethod.MAINLIST);
             // The list count comes first and the separate count value comes after the items. The
             // two numbers can differ, so the receiver must not treat the trailing value as the
             // length of the list.
@@ -206,7 +206,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1196728831);
+            writer.Write((int)PortalProtocolMethod.NOTICEPLAYERMESSAGE);
             writer.Write(tokenID);
             writer.Write(content);
             return Utils.GetByteWrapped(output.ToArray());
@@ -216,7 +216,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-847330270);
+            writer.Write((int)PortalProtocolMethod.PORTALCONNECTED);
             writer.Write(key);
             writer.Write(version);
             return Utils.GetByteWrapped(output.ToArray());
@@ -226,7 +226,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-245614508);
+            writer.Write((int)PortalProtocolMethod.PORTALHEARTBEAT);
             writer.Write(tokenID);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -236,7 +236,7 @@ namespace PlatformCommon
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
             // This is the same layout as GetBytePortalHeartbeat. Only the leading code differs.
-            writer.Write(92092500);
+            writer.Write((int)PortalProtocolMethod.PORTALHEARTBEAT3);
             writer.Write(tokenID);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -245,7 +245,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(333870030);
+            writer.Write((int)PortalProtocolMethod.PORTALKEEPLIVE);
             writer.Write(tokenID);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -254,7 +254,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(2019735460);
+            writer.Write((int)PortalProtocolMethod.PORTALMARQUEENOTI);
             writer.Write(Content);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -263,7 +263,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(587889010);
+            writer.Write((int)PortalProtocolMethod.PORTALSCROLLTEXTNOTIFY);
             writer.Write(content);
             writer.Write(type);
             return Utils.GetByteWrapped(output.ToArray());
@@ -273,7 +273,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-234235326);
+            writer.Write((int)PortalProtocolMethod.ROOMLIST);
             writer.Write(roomInfoList.Count);
             foreach (RoomInfo info in roomInfoList)
             {
@@ -286,7 +286,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(182972745);
+            writer.Write((int)PortalProtocolMethod.SCORECHANGENOTICE);
             writer.Write(scList.Count);
             foreach (ScoreChangeNotice notice in scList)
             {
@@ -299,7 +299,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1215090148);
+            writer.Write((int)PortalProtocolMethod.SERVERKEY);
             writer.Write(key);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -308,7 +308,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1722455379);
+            writer.Write((int)PortalProtocolMethod.SIGNINAWARD);
             writer.Write(award);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -317,7 +317,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1933778126);
+            writer.Write((int)PortalProtocolMethod.SIGNINLIST);
             // This uses the same layout as the mail list: the list count, then the items, then a
             // separate trailing count.
             writer.Write(signInList.Count);
@@ -333,7 +333,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1511318144);
+            writer.Write((int)PortalProtocolMethod.UPDATEVIPLEVEL);
             writer.Write(memberLevel);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -342,7 +342,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-715595779);
+            writer.Write((int)PortalProtocolMethod.USERINFOMODIFYNOTI);
             writer.Write(userid);
             info.Write(writer);
             return Utils.GetByteWrapped(output.ToArray());
@@ -352,7 +352,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1744487989);
+            writer.Write((int)PortalProtocolMethod.USEITEM);
             writer.Write(tokenID);
             writer.Write(id);
             return Utils.GetByteWrapped(output.ToArray());
@@ -362,7 +362,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1697420067);
+            writer.Write((int)PortalProtocolMethod.USERSTATEINFO);
             writer.Write(nChangPwdCount);
             return Utils.GetByteWrapped(output.ToArray());
         }
@@ -371,7 +371,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(-1459814517);
+            writer.Write((int)PortalProtocolMethod.VOTELIST);
             writer.Write(voteList.Count);
             foreach (Vote vote in voteList)
             {
@@ -387,7 +387,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(532459434);
+            writer.Write((int)PortalProtocolMethod.VOTERECORDLIST);
             // Two lists are sent back to back, each with its own count. An empty first list writes
             // 0 and the second list starts immediately after it.
             writer.Write(votewinlist.Count);
@@ -407,7 +407,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1281661531);
+            writer.Write((int)PortalProtocolMethod.VOTERESULT);
             writer.Write(errorCode);
             // The vote record is always written, even when errorCode signals failure, so vote must
             // not be null.
@@ -422,7 +422,7 @@ namespace PlatformCommon
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
             // This has the same layout as GetByteScoreChangeNotice but uses a different leading
             // code, which is the only thing that tells the two messages apart on the wire.
-            writer.Write(351864937);
+            writer.Write((int)PortalProtocolMethod.VSCORECHANGENOTICE);
             writer.Write(scList.Count);
             foreach (ScoreChangeNotice notice in scList)
             {
@@ -435,7 +435,7 @@ namespace PlatformCommon
         {
             MemoryStream output = new MemoryStream();
             BinaryWriter writer = new BinaryWriter(output, Encoding.UTF8);
-            writer.Write(1381678561);
+            writer.Write((int)PortalProtocolMethod.WCUPRESULT);
             writer.Write(Code);
             writer.Write(Msg);
             return Utils.GetByteWrapped(output.ToArray());

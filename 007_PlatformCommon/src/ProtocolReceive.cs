@@ -143,11 +143,9 @@ namespace PlatformCommon
                     break;
                 case ServerCommonProtocolProtocolMethod.LOGINSERVER:
                     {
-                        // The platform is read as Int32 and then cast to int, and the two are the
-                        // same type, so its value is unchanged.
                         Int32 platform = br.ReadInt32();
                         string serverName = br.ReadString();
-                        IReceiver.OnReceiveLoginServer(tokenID, (int)platform, serverName);
+                        IReceiver.OnReceiveLoginServer(tokenID, platform, serverName);
                     }
                     break;
                 case ServerCommonProtocolProtocolMethod.GETLOGININFO:

@@ -38,7 +38,7 @@ namespace PlatformCommon
 				case RoomProtocolMethod.JOINROOM:
 					{
 						User user = new User();
-						((UserInfo)user).Read(br);
+						user.Read(br);
 						string deviceInstallID = br.ReadString();
 						IReceiver.OnReceiveJoinRoom(tokenID, user, deviceInstallID);
 					} break;
@@ -387,7 +387,7 @@ namespace PlatformCommon
 			sw.Write(playerList.Count);
 			foreach (GamePlayer player in playerList)
 			{
-				((UserInfo)player).Write(sw);
+				player.Write(sw);
 			}
 			Byte[] message = ms.ToArray();
 			return SocketCommon.Utils.GetByteWrapped(message);
@@ -403,7 +403,7 @@ namespace PlatformCommon
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter sw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
 			sw.Write((Int32)RoomProtocolMethod.UPDATEPLAYER);
-			((UserInfo)player).Write(sw);
+			player.Write(sw);
 			Byte[] message = ms.ToArray();
 			return SocketCommon.Utils.GetByteWrapped(message);
 		}
@@ -474,7 +474,7 @@ namespace PlatformCommon
 			sw.Write(tables.Length);
 			foreach (Table table in tables)
 			{
-				((TableInfo)table).Write(sw);
+				table.Write(sw);
 			}
 			Byte[] message = ms.ToArray();
 			return SocketCommon.Utils.GetByteWrapped(message);
@@ -776,7 +776,7 @@ namespace PlatformCommon
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter sw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
 			sw.Write((int)RoomProtocolMethod.UPDATEEXISTPLAYER);
-			((UserInfo)player).Write(sw);
+			player.Write(sw);
 			Byte[] message = ms.ToArray();
 			return SocketCommon.Utils.GetByteWrapped(message);
 		}

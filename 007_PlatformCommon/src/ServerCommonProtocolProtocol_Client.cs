@@ -36,7 +36,7 @@ namespace PlatformCommon
 					for (int i = 0; i < iiRooms; i++)
 					{
 						RoomInfo instance = new RoomInfo();
-						(instance).Read(br);
+						instance.Read(br);
 						rooms.Add(instance);
 					}
 					this.IReceiver.OnReceiveNotiRoomList(rooms);
@@ -47,9 +47,9 @@ namespace PlatformCommon
 				{
 					int returncode = br.ReadInt32();
 					User robot = new User();
-					(robot as UserInfo).Read(br);
+					robot.Read(br);
 					// The session id follows the user record, so it is read correctly only if
-					// UserInfo.Read consumes exactly what the sender's UserInfo.Write produced.
+					// User.Read consumes exactly what the sender's User.Write produced.
 					Int64 robotsessionid = br.ReadInt64();
 					this.IReceiver.OnReceiveLoginRoomAck(returncode, robot, robotsessionid);
 				}
@@ -68,7 +68,7 @@ namespace PlatformCommon
 				{
 					int iReturnCode = br.ReadInt32();
 					RoomInfo Info = new RoomInfo();
-					(Info).Read(br);
+					Info.Read(br);
 					Int64 sessionid = br.ReadInt64();
 					this.IReceiver.OnReceiveServerGetRoomInfoAck(iReturnCode, Info, sessionid);
 				}
@@ -77,7 +77,7 @@ namespace PlatformCommon
 				case ServerCommonProtocolProtocolMethod.SETLOGINRETURNINFO:
 				{
 					RoomInfo Info = new RoomInfo();
-					(Info).Read(br);
+					Info.Read(br);
 					int ServerID = br.ReadInt32();
 					Int64 UserID = br.ReadInt64();
 					Int64 SessionID = br.ReadInt64();
@@ -99,7 +99,7 @@ namespace PlatformCommon
 					Int64 sessionid = br.ReadInt64();
 					int voteid = br.ReadInt32();
 					Vote vote = new Vote();
-					(vote).Read(br);
+					vote.Read(br);
 					// The return code comes last, after the Vote record, unlike LOGINROOMACK where
 					// it comes first.
 					int returncode = br.ReadInt32();
@@ -114,7 +114,7 @@ namespace PlatformCommon
 					for (int i = 0; i < iiMessages; i++)
 					{
 						LobbyMessage instance = new LobbyMessage();
-						(instance).Read(br);
+						instance.Read(br);
 						messages.Add(instance);
 					}
 					this.IReceiver.OnReceiveLobbyMessageNoti(messages);
@@ -128,7 +128,7 @@ namespace PlatformCommon
 					for (int i = 0; i < iiVotes; i++)
 					{
 						Vote instance = new Vote();
-						(instance).Read(br);
+						instance.Read(br);
 						votes.Add(instance);
 					}
 					this.IReceiver.OnReceiveVoteListNoti(votes);
@@ -214,7 +214,7 @@ namespace PlatformCommon
 					for (int i = 0; i < Count; i++)
 					{
 						TimePeriod instance = new TimePeriod();
-						(instance).Read(br);
+						instance.Read(br);
 						lstPeriod.Add(instance);
 					}
 					int tokenid = br.ReadInt32();
@@ -229,7 +229,7 @@ namespace PlatformCommon
 					for (int i = 0; i < iiNotices; i++)
 					{
 						CircleNotice instance = new CircleNotice();
-						(instance).Read(br);
+						instance.Read(br);
 						notices.Add(instance);
 					}
 					// Here the list comes before the url, the reverse of GMUPDATEASSIGNPERIODREQ.
@@ -241,10 +241,8 @@ namespace PlatformCommon
 				case ServerCommonProtocolProtocolMethod.UPDATEUSERINFONOTI:
 				{
 					Int64 UserID = br.ReadInt64();
-					// As with the login ack, only the UserInfo part of this User is read from the
-					// message.
 					User user = new User();
-					(user as UserInfo).Read(br);
+					user.Read(br);
 					int iCode = br.ReadInt32();
 					Int64 iRoomServerID = br.ReadInt64();
 					int IType = br.ReadInt32();
@@ -321,7 +319,7 @@ namespace PlatformCommon
 			// Strings are written with a 7-bit encoded byte-length prefix followed by UTF-8 bytes,
 			// matching what BinaryReader.ReadString expects; a null string makes Write throw.
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-1491815183);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.LOGINSERVER);
 			bw.Write(ServerID);
 			bw.Write(ServerName);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -333,7 +331,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)942444677);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.SERVERKEEPLIVE);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
 		/// <summary>
@@ -344,7 +342,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)129773489);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GETLOGININFO);
 			bw.Write(userid);
 			bw.Write(sessionid);
 			bw.Write(Name);
@@ -369,7 +367,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-1562899345);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.NOTIFYLOGOUT);
 			bw.Write(sessionid);
 			bw.Write(userid);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -378,7 +376,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-782726417);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.CHANGESCORE);
 			bw.Write(userid);
 			bw.Write(scorechange);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -387,7 +385,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-498204223);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.CHANGEVSCORE);
 			bw.Write(userid);
 			bw.Write(vscorechange);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -396,7 +394,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)1500547737);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.CHANGEVPOINT);
 			bw.Write(userid);
 			bw.Write(vpointchnage);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -405,7 +403,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-856818016);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.ADDVOTERECORDREQ);
 			bw.Write(userid);
 			bw.Write(sessionid);
 			bw.Write(voteid);
@@ -418,16 +416,16 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-2143222782);
-			(info).Write(bw);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.REGISTERROOMNOTI);
+			info.Write(bw);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
 		public byte[] GetByteUpdateRoomNoti(RoomInfo info,int index)
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-1447670495);
-			(info).Write(bw);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.UPDATEROOMNOTI);
+			info.Write(bw);
 			// The index is written after the RoomInfo record, so the reader must finish RoomInfo
 			// before reading it.
 			bw.Write(index);
@@ -437,7 +435,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)982492749);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.PLAYERRECONNECTIONNOTI);
 			bw.Write(roomurl);
 			bw.Write(userid);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -446,7 +444,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)793144949);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.PLAYERRESUMENOTI);
 			bw.Write(userid);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
@@ -454,7 +452,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-1933159545);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.LOGINROOMREQ);
 			bw.Write(userid);
 			bw.Write(sessionid);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -463,7 +461,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)850846679);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.LOGOUTROOMNOTI);
 			bw.Write(userid);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
@@ -475,7 +473,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)1747946019);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.NOTICEMESSAGENOTI);
 			bw.Write(type);
 			bw.Write(content);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -484,7 +482,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)951693835);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.SERVERGETROOMINFOREQ);
 			bw.Write(roomtype);
 			bw.Write(minbet);
 			bw.Write(maxbet);
@@ -496,27 +494,27 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)269704520);
-			(Notice).Write(bw);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GETNOTICEACK);
+			Notice.Write(bw);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
 		public byte[] GetByteGMGetRoomDetailAck(String url,List<TableInfo> lsTable,List<UserInfo> lstUser)
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-1685782367);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GMGETROOMDETAILACK);
 			bw.Write(url);
 			// Each list is written as an Int32 count followed by that many records; a null list
 			// throws on Count before anything is returned.
-			bw.Write((int)lsTable.Count);
+			bw.Write(lsTable.Count);
 			foreach (TableInfo elem0 in lsTable)
 			{
-				(elem0).Write(bw);
+				elem0.Write(bw);
 			}
-			bw.Write((int)lstUser.Count);
+			bw.Write(lstUser.Count);
 			foreach (UserInfo elem1 in lstUser)
 			{
-				(elem1).Write(bw);
+				elem1.Write(bw);
 			}
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
@@ -524,14 +522,14 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)100397455);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GMGETASSIGNPERIODACK);
 			bw.Write(url);
 			// The token id follows the periods, mirroring the layout read for
 			// GMUPDATEASSIGNPERIODREQ.
-			bw.Write((int)lstPeriod.Count);
+			bw.Write(lstPeriod.Count);
 			foreach (TimePeriod elem0 in lstPeriod)
 			{
-				(elem0).Write(bw);
+				elem0.Write(bw);
 			}
 			bw.Write(GMTokenID);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -540,11 +538,11 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-492764539);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GAMESTARTNOTI);
 			bw.Write(TableID);
 			// User ids are written as raw Int64 values, eight bytes each, after the count; for
 			// example three users add 4 + 3 × 8 = 28 bytes after the table id.
-			bw.Write((int)lstUser.Count);
+			bw.Write(lstUser.Count);
 			foreach (Int64 elem1 in lstUser)
 			{
 				bw.Write(elem1);
@@ -555,9 +553,9 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)729160102);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GAMEOVER);
 			bw.Write(TableID);
-			bw.Write((int)lstUser.Count);
+			bw.Write(lstUser.Count);
 			foreach (Int64 elem1 in lstUser)
 			{
 				bw.Write(elem1);
@@ -568,23 +566,23 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)-183520490);
-			(gmEvent).Write(bw);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GMEVENTNOTI);
+			gmEvent.Write(bw);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
 		public byte[] GetByteUnRegisterRoomNoti(RoomInfo info)
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)1341448180);
-			(info).Write(bw);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.UNREGISTERROOMNOTI);
+			info.Write(bw);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
 		public byte[] GetByteGetRoomMaxConnect(Int32 maxConnect, string roomWCF)
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)1991460590);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.GETROOMMAXCONNECT);
 			bw.Write(maxConnect);
 			bw.Write(roomWCF);
 			return Utils.GetByteWrapped(ms.ToArray());
@@ -593,7 +591,7 @@ namespace PlatformCommon
 		{
 			MemoryStream ms = new MemoryStream();
 			BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-			bw.Write((int)1530352158);
+			bw.Write((int)ServerCommonProtocolProtocolMethod.REFRESHUSERINFO);
 			bw.Write(userId);
 			return Utils.GetByteWrapped(ms.ToArray());
 		}
@@ -605,7 +603,7 @@ namespace PlatformCommon
         {
             MemoryStream ms = new MemoryStream();
             BinaryWriter bw = new BinaryWriter(ms, System.Text.Encoding.UTF8);
-            bw.Write((int)11782234);
+            bw.Write((int)ServerCommonProtocolProtocolMethod.REDREWARDNOTIFY);
             bw.Write(userid);
             bw.Write(type);
             bw.Write(score);

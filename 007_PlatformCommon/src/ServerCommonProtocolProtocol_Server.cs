@@ -153,7 +153,7 @@ namespace PlatformCommon
             bw.Write((int)ServerCommonProtocolProtocolMethod.GMBANUSERTALKREQ);
             bw.Write(gmuserid);
             bw.Write(userid);
-            bw.Write((int)reason);
+            bw.Write(reason);
             return Utils.GetByteWrapped(ms.ToArray());
         }
 
@@ -165,7 +165,7 @@ namespace PlatformCommon
             bw.Write((int)ServerCommonProtocolProtocolMethod.GMBANUSERLOGINREQ);
             bw.Write(gmuserid);
             bw.Write(userid);
-            bw.Write((int)reason);
+            bw.Write(reason);
             return Utils.GetByteWrapped(ms.ToArray());
         }
 
