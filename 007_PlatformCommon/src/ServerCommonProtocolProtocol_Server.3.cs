@@ -1,8 +1,0 @@
-using SocketCommon;
-
-namespace PlatformCommon
-{
-    public partial class ServerCommonProtocolProtocol_Server : SocketCommon.IProtocolServer
-    {
-    }
-}
