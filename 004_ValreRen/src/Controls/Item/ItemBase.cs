@@ -163,12 +163,13 @@ namespace Controls.Item
             return true;
         }
         /// <summary>
-        /// u holds layout flags: 1 centers X, 2 centers Y, 0x10 anchors to the right edge, 0x20 to
-        /// the bottom edge. With 0, the position is left alone on resize.
+        /// layoutAlign holds ELayoutAlign flags: HCenter centers X, VCenter centers Y, Right anchors
+        /// to the right edge, Bottom to the bottom edge. With None, the position is left alone on
+        /// resize.
         /// </summary>
-        public void SetInitPosAlign(float fX, float fY, int u)
+        public void SetInitPosAlign(float fX, float fY, int layoutAlign)
         {
-            _uLayoutAlign = u;
+            _uLayoutAlign = layoutAlign;
             _fInitPosX = fX;
             _fInitPosY = fY;
         }
@@ -239,7 +240,7 @@ namespace Controls.Item
             newSize.Width = (int)(_oldSize.Width * scale);
             newSize.Height = (int)(_oldSize.Height * scale);
             SetSize(newSize, scale);
-            if (_uLayoutAlign == 0)
+            if (_uLayoutAlign == (int)ELayoutAlign.eLayoutAlignNone)
             {
                 return;
             }
@@ -262,23 +263,23 @@ namespace Controls.Item
                 iPosY = (int)(_fInitPosY * sz.Height);
             }
             Point newPos = new Point(iPosX, iPosY);
-            if ((_uLayoutAlign & 1) > 0)
+            if ((_uLayoutAlign & (int)ELayoutAlign.eLayoutAlignHCenter) > 0)
             {
                 // Centering uses the already scaled size: parent 800, item 100 and offset 10 give
                 // X 360.
                 newPos.X = (sz.Width - _szSize.Width) / 2 + iPosX;
             }
-            if ((_uLayoutAlign & 2) > 0)
+            if ((_uLayoutAlign & (int)ELayoutAlign.eLayoutAlignVCenter) > 0)
             {
                 newPos.Y = (sz.Height - _szSize.Height) / 2 + iPosY;
             }
-            if ((_uLayoutAlign & 0x10) > 0)
+            if ((_uLayoutAlign & (int)ELayoutAlign.eLayoutAlignRight) > 0)
             {
                 // This is checked after centering, so the right anchor wins if both flags are set:
                 // 800 - 10 - 100 = 690.
                 newPos.X = sz.Width - iPosX - _szSize.Width;
             }
-            if ((_uLayoutAlign & 0x20) > 0)
+            if ((_uLayoutAlign & (int)ELayoutAlign.eLayoutAlignBottom) > 0)
             {
                 newPos.Y = sz.Height - iPosY - _szSize.Height;
             }

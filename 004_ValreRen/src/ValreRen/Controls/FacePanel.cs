@@ -48,7 +48,7 @@ namespace ValreRen.Controls
                 // Tag keeps the face index, later read back for the highlight and the selection
                 // code.
                 pbxList[i].Tag = i;
-                pbxList[i].Image = (Image)(Bitmap)objT;
+                pbxList[i].Image = (Bitmap)objT;
                 pbxList[i].Left = this.Space + (this.ImageWidth + this.Space) * (i % this.Column);
                 pbxList[i].Top = this.Space + (this.ImageHeight + this.Space) * (i / this.Row);
                 pbxList[i].Width = this.ImageWidth;
@@ -65,9 +65,7 @@ namespace ValreRen.Controls
         }
         private Object GetFace(string srcName)
         {
-            var resource = Resources.ResourceManager.GetObject(srcName, Resources.Culture);
-
-            return resource;
+            return Resources.ResourceManager.GetObject(srcName, Resources.Culture);
         }
 
         public delegate void DFaceSelect(String face);

@@ -294,9 +294,7 @@ namespace ValreRen.Controls
             MemoryStream tImageStream = new MemoryStream();
             tTransStream.CopyTo(tImageStream);
             tTransStream.Close();
-            Image tImage = Image.FromStream(tImageStream);
-
-              return tImage;
+            return Image.FromStream(tImageStream);
         }
 
         /// <summary>
@@ -310,9 +308,9 @@ namespace ValreRen.Controls
         /// <summary>
         /// Looks up "Relation_{n}" and returns null when that resource is missing.
         /// </summary>
-        public static Image GetRelationIcon(int memberLevel)
+        public static Image GetRelationIcon(int relation)
         {
-            return (Bitmap)Resources.ResourceManager.GetObject(string.Format("Relation_{0}", memberLevel));
+            return (Bitmap)Resources.ResourceManager.GetObject(string.Format("Relation_{0}", relation));
         }
     }
 }

@@ -61,7 +61,7 @@ namespace ValreRen.Controls
                 mTotalSeconds = value;
                 mLeftSeconds = mTotalSeconds;
                 StringTimeLeft = string.Format("{0:00}", mLeftSeconds); 
-                this.Invalidate();;
+                this.Invalidate();
                 
             }
         }
@@ -172,21 +172,21 @@ namespace ValreRen.Controls
             }
         }
 
-        new private void ImageTimer_Paint(object sender, PaintEventArgs e)
+        private void ImageTimer_Paint(object sender, PaintEventArgs e)
         {
             // Each of the two characters must be a digit 0–9, because it indexes NumberImages.
             if (!string.IsNullOrEmpty(StringTimeLeft))
             {
-                int num1 = Convert.ToInt32(StringTimeLeft.Substring(0, 1));
-                int num2 = Convert.ToInt32(StringTimeLeft.Substring(1, 1));
-                e.Graphics.DrawImage(NumberImages[num1],
+                int tens = Convert.ToInt32(StringTimeLeft.Substring(0, 1));
+                int units = Convert.ToInt32(StringTimeLeft.Substring(1, 1));
+                e.Graphics.DrawImage(NumberImages[tens],
                     NumberRect[0],
-                    new Rectangle(0, 0, NumberImages[num1].Width, NumberImages[num1].Height),
+                    new Rectangle(0, 0, NumberImages[tens].Width, NumberImages[tens].Height),
                     GraphicsUnit.Pixel
                     );
-                e.Graphics.DrawImage(NumberImages[num2],
+                e.Graphics.DrawImage(NumberImages[units],
                     NumberRect[1],
-                    new Rectangle(0, 0, NumberImages[num2].Width, NumberImages[num2].Height),
+                    new Rectangle(0, 0, NumberImages[units].Width, NumberImages[units].Height),
                     GraphicsUnit.Pixel
                     );
             }

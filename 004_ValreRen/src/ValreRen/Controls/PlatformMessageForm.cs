@@ -89,13 +89,13 @@ namespace ValreRen.Controls
         /// <param name="index">消息序号</param>
         private void SetLocation(int index)
         {
-            // withCount is how many notices fit in one column of the working area. With the
+            // perColumn is how many notices fit in one column of the working area. With the
             // 329x209 form and a 1040-pixel-high area, that is 4. Slot 5 then sits in column 5/4+1
             // = 2 (x = width - 658) and row 5%4+1 = 2 (y = height - 418). This relies on Height
             // already being set by InitializeComponent.
-            int withCount = Screen.PrimaryScreen.WorkingArea.Height / this.Height;
-            int xLocal = Screen.PrimaryScreen.WorkingArea.Width - this.Width * (index / withCount + 1);
-            int yLocal = Screen.PrimaryScreen.WorkingArea.Height - this.Height * (index % withCount + 1);
+            int perColumn = Screen.PrimaryScreen.WorkingArea.Height / this.Height;
+            int xLocal = Screen.PrimaryScreen.WorkingArea.Width - this.Width * (index / perColumn + 1);
+            int yLocal = Screen.PrimaryScreen.WorkingArea.Height - this.Height * (index % perColumn + 1);
             this.Location = new Point(xLocal, yLocal);
         }
 
@@ -196,36 +196,36 @@ namespace ValreRen.Controls
             this.label_Caption.ForeColor = Color.White;
             this.label_Caption.Location = new Point(1, 0);
             this.label_Caption.Name = "label_Caption";
-            this.label_Caption.Size = new Size(0x149, 0x2b);
+            this.label_Caption.Size = new Size(329, 43);
             this.label_Caption.TabIndex = 2;
             this.label_Caption.Text = "星海棋牌平台提示";
             this.label_Caption.TextAlign = ContentAlignment.MiddleCenter;
             this.label_Content.BackColor = Color.Transparent;
             this.label_Content.Dock = DockStyle.Bottom;
-            this.label_Content.Font = new Font("Microsoft YaHei", 16f, FontStyle.Regular, GraphicsUnit.World, 0x86);
-            this.label_Content.Location = new Point(0, 0x2b);
+            this.label_Content.Font = new Font("Microsoft YaHei", 16f, FontStyle.Regular, GraphicsUnit.World, 134);
+            this.label_Content.Location = new Point(0, 43);
             this.label_Content.Name = "label_Content";
-            this.label_Content.Size = new Size(0x149, 0xa6);
+            this.label_Content.Size = new Size(329, 166);
             this.label_Content.TabIndex = 3;
             this.label_Content.TextAlign = ContentAlignment.MiddleCenter;
             this.btn_Close.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.btn_Close.BackColor = Color.Transparent;
             this.btn_Close.DrawText = "";
-            this.btn_Close.Location = new Point(0x120, 2);
+            this.btn_Close.Location = new Point(288, 2);
             this.btn_Close.MergeImage = (Image)resources.GetObject("btn_Close.MergeImage");
             this.btn_Close.Name = "btn_Close";
-            this.btn_Close.Size = new Size(0x21, 0x15);
+            this.btn_Close.Size = new Size(33, 21);
             this.btn_Close.TabIndex = 8;
             btn_Close.MouseClick += new MouseEventHandler(btn_Close_MouseClick);
-            this.mWebBrowser.Location = new Point(0, 0x2b);
+            this.mWebBrowser.Location = new Point(0, 43);
             this.mWebBrowser.MinimumSize = new Size(20, 20);
             this.mWebBrowser.Name = "mWebBrowser";
             this.mWebBrowser.ScrollBarsEnabled = false;
-            this.mWebBrowser.Size = new Size(0x149, 0xa6);
+            this.mWebBrowser.Size = new Size(329, 166);
             this.mWebBrowser.TabIndex = 9;
             base.AutoScaleMode = AutoScaleMode.None;
             this.BackgroundImage = Resources.MessageBox_BG;
-            base.ClientSize = new Size(0x149, 0xd1);
+            base.ClientSize = new Size(329, 209);
             base.Controls.Add(this.btn_Close);
             base.Controls.Add(this.label_Content);
             base.Controls.Add(this.label_Caption);
@@ -233,9 +233,9 @@ namespace ValreRen.Controls
             base.DoubleBuffered = true;
             base.FormBorderStyle = FormBorderStyle.None;
             base.MaximizeBox = false;
-            base.MaximumSize = new Size(0x149, 0xd1);
+            base.MaximumSize = new Size(329, 209);
             base.MinimizeBox = false;
-            base.MinimumSize = new Size(0x149, 0xd1);
+            base.MinimumSize = new Size(329, 209);
             base.Name = "PlatformMessageForm";
             base.ShowInTaskbar = false;
             base.StartPosition = FormStartPosition.Manual;
