@@ -280,7 +280,7 @@ namespace ValreRen.Activity
 				}
 				PictureBox pboxWin = new PictureBox();
 				mWinBox = pboxWin;
-				switch((int)mVote.Result){
+				switch(mVote.Result){
 					case 0:
 						panel_contestant1.Controls.Add(pboxWin);
 						break;
@@ -302,7 +302,7 @@ namespace ValreRen.Activity
 				pboxWin.Size = new System.Drawing.Size(35, 35);
 				pboxWin.TabIndex = 81;
 				pboxWin.TabStop = false;
-				pboxWin.Visible = (int)mVote.Result >= 0;
+				pboxWin.Visible = mVote.Result >= 0;
 				pboxWin.BringToFront();
 			}
 		}
@@ -370,17 +370,17 @@ namespace ValreRen.Activity
 				// Bar width is count * 140 / total, matching the 140 px bar background. Counts
 				// 3,1,0,0 with a vote of 1 on index 1 give a total of 5 and widths 84,56,0,0. A
 				// zero total divides by 1 instead.
-				int _totalVoteUnits = this.sumVoteUnits + this.record.VoteUnits;
+				int totalVoteUnits = this.sumVoteUnits + this.record.VoteUnits;
 				for (int i = 0; i < 4; i++)
 				{
 					if (this.record.Choice == i)
 					{
-						this.pcBoxs[i].Width = (_VoteUnits[i] + this.record.VoteUnits) * 140 / ((_totalVoteUnits == 0) ? 1 : _totalVoteUnits);
+						this.pcBoxs[i].Width = (_VoteUnits[i] + this.record.VoteUnits) * 140 / ((totalVoteUnits == 0) ? 1 : totalVoteUnits);
 						this.mLabelInfos[i][3].Text = (_VoteUnits[i] + this.record.VoteUnits).ToString();
 					}
 					else
 					{
-						this.pcBoxs[i].Width = _VoteUnits[i] * 140 / ((_totalVoteUnits == 0) ? 1 : _totalVoteUnits);
+						this.pcBoxs[i].Width = _VoteUnits[i] * 140 / ((totalVoteUnits == 0) ? 1 : totalVoteUnits);
 						this.mLabelInfos[i][3].Text = _VoteUnits[i].ToString();
 					}
 				}
@@ -544,14 +544,14 @@ namespace ValreRen.Activity
 					this.mLabelInfos[i][j].Visible = true;
 				}
 
-				String[] Infos = choices[i].Split(' ');
+				String[] infos = choices[i].Split(' ');
 				
 				//昵称
-				this.mLabelInfos[i][0].Text = Infos[0];
+				this.mLabelInfos[i][0].Text = infos[0];
 				//姓名
-				this.mLabelInfos[i][1].Text = (Infos.Length > 1) ? Infos[1] : "";
+				this.mLabelInfos[i][1].Text = (infos.Length > 1) ? infos[1] : "";
 				//胜率
-				this.mLabelInfos[i][2].Text = (Infos.Length > 2) ? string.Format("{0}%",Infos[2]) : "";
+				this.mLabelInfos[i][2].Text = (infos.Length > 2) ? string.Format("{0}%",infos[2]) : "";
 				//支持人数
 				this.pcBoxs[i].Width = _VoteUnits[i] * 140 / ((this.sumVoteUnits == 0) ? 1 : this.sumVoteUnits);
 				this.mLabelInfos[i][3].Text = _VoteUnits[i].ToString();
