@@ -12,15 +12,15 @@ namespace MaJiangCommon
         /// A null argument leaves that label's text as it is, so either line can be updated on its
         /// own.
         /// </summary>
-        public void SetText(string str1,string str2)
+        public void SetText(string betText,string timesText)
         {
-            if (str1!=null)
+            if (betText!=null)
             {
-                BetText.Text = str1;
+                BetText.Text = betText;
             }
-            if (str2!=null)
+            if (timesText!=null)
             {
-                TimesText.Text = str2;
+                TimesText.Text = timesText;
             }
         }
     }

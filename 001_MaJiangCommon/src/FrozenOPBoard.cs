@@ -37,7 +37,7 @@ namespace MaJiangCommon
         {
             base.OnLoad(e);
 
-            _pFrozen.SetInitPosAlign(0, 0, 3);
+            _pFrozen.SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
             _pFrozen.AddTile(_iID0, false);
             _pFrozen.AddTile(_iID1, false);
             _pFrozen.AddTile(_iID2, false);
@@ -48,9 +48,9 @@ namespace MaJiangCommon
             // The overlay is added after the tiles, so _iSpecial must index one of the tiles for
             // the cast to Tile to hold.
             _pFrozen.AddItem(_pSpecial, true);
-            Tile te = (Tile)_pFrozen.GetItemByIndex(_iSpecial);
-            _pSpecial.SetImageMJID(-1, te.TileID);
-            Point pt = te.Position;
+            Tile tile = (Tile)_pFrozen.GetItemByIndex(_iSpecial);
+            _pSpecial.SetImageMJID(-1, tile.TileID);
+            Point pt = tile.Position;
             // The overlay sits 7 pixels up and left of the highlighted tile.
             Point offset = new Point(-7, -7);
             pt.Offset(offset);

@@ -261,8 +261,7 @@ namespace MaJiangCommon
 			int iY = 0;
 			Tile pTile = FindUnused(iIndex, ref iX, ref iY);
 			pTile.SetShow(false);
-			Rectangle pResult = _wallTiles[iY].GetGlobalRect();
-			return pResult;
+			return _wallTiles[iY].GetGlobalRect();
 		}
 
 		/// <summary>
@@ -343,7 +342,7 @@ namespace MaJiangCommon
 		/// </summary>
 		protected int FindArrowID(int iSpec, int chair)
 		{
-			int drctn = this.Chair_S_to_C(chair);
+			int direction = this.Chair_S_to_C(chair);
 			int iRet = -1;
 			int iTakerC = (0x0000FF00 & iSpec) >> 8;
 			if (iTakerC < 0 || iTakerC >= 4)
@@ -358,7 +357,7 @@ namespace MaJiangCommon
 			if (iHelper == -2)
 				iHelper = 2;
 
-			if (0 == drctn)
+			if (0 == direction)
 			{
 				if (1 == iHelper)
 				{
@@ -373,7 +372,7 @@ namespace MaJiangCommon
 					iRet = 2;
 				}
 			}
-			else if (1 == drctn)
+			else if (1 == direction)
 			{
 				if (1 == iHelper)
 				{
@@ -388,7 +387,7 @@ namespace MaJiangCommon
 					iRet = 0;
 				}
 			}
-			else if (2 == drctn)
+			else if (2 == direction)
 			{
 				if (1 == iHelper)
 				{
@@ -403,7 +402,7 @@ namespace MaJiangCommon
 					iRet = 3;
 				}
 			}
-			else if (3 == drctn)
+			else if (3 == direction)
 			{
 				if (1 == iHelper)
 				{
@@ -551,94 +550,94 @@ namespace MaJiangCommon
 			// Only the local hand at position 0 gets press and hover callbacks, so only those
 			// tiles react to the mouse.
 			_handTiles[0] = new HandTiles(ETileOrientation.eTileOri_Down, 14);
-			_handTiles[0].SetInitPosAlign(0.0f, 0.0f, 33);
+			_handTiles[0].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignBottom));
 			_handTiles[0].InitOnPressCallBack(_FOnClickStandUp);
 			_handTiles[0].InitOnMouseInCallBack(_FOnMouseInStandUp);
 			_handTiles[0].InitOnMouseOutCallBack(_FOnMouseOutStandUp);
 
 			_handTiles[1] = new HandTiles(ETileOrientation.eTileOri_Right, 14);
-			_handTiles[1].SetInitPosAlign(0.0f, 15.0f, 18);
+			_handTiles[1].SetInitPosAlign(0.0f, 15.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignRight));
 
 			_handTiles[2] = new HandTiles(ETileOrientation.eTileOri_Up, 14);
-			_handTiles[2].SetInitPosAlign(0.0f, 0.0f, 9);
+			_handTiles[2].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignTop));
 
 			_handTiles[3] = new HandTiles(ETileOrientation.eTileOri_Left, 14);
-			_handTiles[3].SetInitPosAlign(0.0f, 30.0f, 6);
+			_handTiles[3].SetInitPosAlign(0.0f, 30.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignLeft));
 
 			_wallTiles[0] = new WallTiles(ETileOrientation.eTileOri_Down, 18);
-			_wallTiles[0].SetInitPosAlign(0.0f, 0.0f, 33);
+			_wallTiles[0].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignBottom));
 
 			_wallTiles[1] = new WallTiles(ETileOrientation.eTileOri_Right, 18);
-			_wallTiles[1].SetInitPosAlign(0.0f, 7.0f, 18);
+			_wallTiles[1].SetInitPosAlign(0.0f, 7.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignRight));
 
 			_wallTiles[2] = new WallTiles(ETileOrientation.eTileOri_Up, 18);
-			_wallTiles[2].SetInitPosAlign(0.0f, 0.0f, 9);
+			_wallTiles[2].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignTop));
 
 			_wallTiles[3] = new WallTiles(ETileOrientation.eTileOri_Left, 18);
-			_wallTiles[3].SetInitPosAlign(0.0f, 7.0f, 6);
+			_wallTiles[3].SetInitPosAlign(0.0f, 7.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignLeft));
 
 			_riverTiles[0] = new RiverTiles(ETileOrientation.eTileOri_Down, MaJiangConfig.n_RiverTileCountEachLine);
-			_riverTiles[0].SetInitPosAlign(0.0f, 0.0f, 36);
+			_riverTiles[0].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignLeft | ELayoutAlign.eLayoutAlignBottom));
 
 			_riverTiles[1] = new RiverTiles(ETileOrientation.eTileOri_Right, MaJiangConfig.n_RiverTileCountEachLine);
-			_riverTiles[1].SetInitPosAlign(0.0f, 0.0f, 48);
+			_riverTiles[1].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignRight | ELayoutAlign.eLayoutAlignBottom));
 
 			_riverTiles[2] = new RiverTiles(ETileOrientation.eTileOri_Up, MaJiangConfig.n_RiverTileCountEachLine);
-			_riverTiles[2].SetInitPosAlign(0.0f, 0.0f, 24);
+			_riverTiles[2].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignTop | ELayoutAlign.eLayoutAlignRight));
 
 			_riverTiles[3] = new RiverTiles(ETileOrientation.eTileOri_Left, MaJiangConfig.n_RiverTileCountEachLine);
-			_riverTiles[3].SetInitPosAlign(0.0f, 0.0f, 12);
+			_riverTiles[3].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignLeft | ELayoutAlign.eLayoutAlignTop));
 
 
 			_FrozenTiles[0] = new FrozenContainer(ETileOrientation.eTileOri_Down);
-			_FrozenTiles[0].SetInitPosAlign(-30.0f, 0.0f, 36);
+			_FrozenTiles[0].SetInitPosAlign(-30.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignLeft | ELayoutAlign.eLayoutAlignBottom));
 
 			_FrozenTiles[1] = new FrozenContainer(ETileOrientation.eTileOri_Right);
-			_FrozenTiles[1].SetInitPosAlign(0.0f, 80.0f, 48);
+			_FrozenTiles[1].SetInitPosAlign(0.0f, 80.0f, (int)(ELayoutAlign.eLayoutAlignRight | ELayoutAlign.eLayoutAlignBottom));
 
 			_FrozenTiles[2] = new FrozenContainer(ETileOrientation.eTileOri_Up);
-			_FrozenTiles[2].SetInitPosAlign(100.0f, 5.0f, 24);
+			_FrozenTiles[2].SetInitPosAlign(100.0f, 5.0f, (int)(ELayoutAlign.eLayoutAlignTop | ELayoutAlign.eLayoutAlignRight));
 
 			_FrozenTiles[3] = new FrozenContainer(ETileOrientation.eTileOri_Left);
-			_FrozenTiles[3].SetInitPosAlign(0.0f, 120.0f, 12);
+			_FrozenTiles[3].SetInitPosAlign(0.0f, 120.0f, (int)(ELayoutAlign.eLayoutAlignLeft | ELayoutAlign.eLayoutAlignTop));
 
 			_pActionTiles[0] = new MJActionContainer();
-			_pActionTiles[0].SetInitPosAlign(0, 0, 33);
+			_pActionTiles[0].SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignBottom));
 
 			_pActionTiles[1] = new MJActionContainer();
-			_pActionTiles[1].SetInitPosAlign(0, 0, 18);
+			_pActionTiles[1].SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignRight));
 
 			_pActionTiles[2] = new MJActionContainer();
-			_pActionTiles[2].SetInitPosAlign(0, 0, 9);
+			_pActionTiles[2].SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignTop));
 
 			_pActionTiles[3] = new MJActionContainer();
-			_pActionTiles[3].SetInitPosAlign(0, 0, 6);
+			_pActionTiles[3].SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignLeft));
 
 			_showTiles[0] = new ShowTiles(ETileOrientation.eTileOri_Down, 14);
-			_showTiles[0].SetInitPosAlign(0.0f, 0.0f, 33);
+			_showTiles[0].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignBottom));
 
 			_showTiles[1] = new ShowTiles(ETileOrientation.eTileOri_Right, 14);
-			_showTiles[1].SetInitPosAlign(0.0f, 15.0f, 18);
+			_showTiles[1].SetInitPosAlign(0.0f, 15.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignRight));
 
 			_showTiles[2] = new ShowTiles(ETileOrientation.eTileOri_Up, 14);
-			_showTiles[2].SetInitPosAlign(0.0f, 0.0f, 9);
+			_showTiles[2].SetInitPosAlign(0.0f, 0.0f, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignTop));
 
 			_showTiles[3] = new ShowTiles(ETileOrientation.eTileOri_Left, 14);
-			_showTiles[3].SetInitPosAlign(0.0f, 30.0f, 6);
+			_showTiles[3].SetInitPosAlign(0.0f, 30.0f, (int)(ELayoutAlign.eLayoutAlignVCenter | ELayoutAlign.eLayoutAlignLeft));
 
-			_pHandContainer.SetInitPosAlign(0, MaJiangConfig.n_HandSquareOffset, 3);
+			_pHandContainer.SetInitPosAlign(0, MaJiangConfig.n_HandSquareOffset, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
 			Size pSize = new Size(MaJiangConfig.n_HandSquareSize_X, MaJiangConfig.n_HandSquareSize_Y);
 			_pHandContainer.SetSize(pSize);
 
-			_pWallContainer.SetInitPosAlign(0, MaJiangConfig.n_WallSquareOffset, 3);
+			_pWallContainer.SetInitPosAlign(0, MaJiangConfig.n_WallSquareOffset, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
 			pSize = new Size(MaJiangConfig.n_WallSquareSize_X, MaJiangConfig.n_WallSquareSize_Y);
 			_pWallContainer.SetSize(pSize);
 
-			_pRiverContainer.SetInitPosAlign(0, MaJiangConfig.n_WallSquareOffset, 3);
+			_pRiverContainer.SetInitPosAlign(0, MaJiangConfig.n_WallSquareOffset, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
 			pSize = new Size(MaJiangConfig.n_RiverSquareSize, MaJiangConfig.n_RiverSquareSize);
 			_pRiverContainer.SetSize(pSize);
 
-			_pActionContainer.SetInitPosAlign(MaJiangConfig.n_ActionSquareOffset_X, MaJiangConfig.n_ActionSquareOffset_Y, 3);
+			_pActionContainer.SetInitPosAlign(MaJiangConfig.n_ActionSquareOffset_X, MaJiangConfig.n_ActionSquareOffset_Y, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
             pSize = new Size(MaJiangConfig.n_ActionSquareSize_X, MaJiangConfig.n_ActionSquareSize_Y);
 			_pActionContainer.SetSize(pSize);
 
@@ -1046,10 +1045,6 @@ namespace MaJiangCommon
 				ItemBase testItem = _pRootGame.HitTest(pntTest, pntOffset);
 				if (null != testItem)
 				{
-					ItemBase pTestP = testItem.Parent;
-					if (null == pTestP)
-						pTestP = testItem;
-					Rectangle rectangle = pTestP.GetGlobalRect();
 					testItem.OnLButtonDown(pntTest);
 				}
 			}
@@ -1067,10 +1062,6 @@ namespace MaJiangCommon
 				ItemBase testItem = ItemBase.s_pFocus;
 				if (null != testItem)
 				{
-					ItemBase pTestP = testItem.Parent;
-					if (null == pTestP)
-						pTestP = testItem;
-					Rectangle rectangle = pTestP.GetGlobalRect();
 					testItem.OnLButtonUp(pntTest);
 				}
 				else
@@ -1078,10 +1069,6 @@ namespace MaJiangCommon
 					testItem = _pRootGame.HitTest(pntTest, pntOffset);
 					if (null != testItem)
 					{
-						ItemBase pTestP = testItem.Parent;
-						if (null == pTestP)
-							pTestP = testItem;
-						Rectangle rectangle = pTestP.GetGlobalRect();
 						testItem.OnLButtonUp(pntTest);
 					}
 				}

@@ -48,7 +48,7 @@ namespace MaJiangCommon
                 }
 
                 _pMJ = new Tile(iMJID, MaJiangConfig.f_MyHandTileScale, ETileOrientation.eTileOri_Down, ETileState.eTileState_Stand, m_scale, false);
-                _pMJ.SetInitPosAlign(0, 0, 3);
+                _pMJ.SetInitPosAlign(0, 0, (int)(ELayoutAlign.eLayoutAlignHCenter | ELayoutAlign.eLayoutAlignVCenter));
 
 
 

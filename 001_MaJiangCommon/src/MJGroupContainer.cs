@@ -231,9 +231,7 @@ namespace MaJiangCommon
             // The count is read before the base add, so it equals the new item's zero-based index.
             int uCount =_Items.Count;//add之前获取count
 
-            Point p = CaculatePosition(uCount);
-
-            return p;
+            return CaculatePosition(uCount);
         }
 
 
@@ -267,18 +265,18 @@ namespace MaJiangCommon
 
 
 
-            _szOffset.Width = (int)((float)_OldOffset.Width * scale);
-            _szOffset.Height = (int)((float)_OldOffset.Height * scale);
+            _szOffset.Width = (int)(_OldOffset.Width * scale);
+            _szOffset.Height = (int)(_OldOffset.Height * scale);
 
 
 
-            _szLineOffset.Width = (int)((float)_OldLineOffset.Width * scale);
-            _szLineOffset.Height = (int)((float)_OldLineOffset.Height * scale);
+            _szLineOffset.Width = (int)(_OldLineOffset.Width * scale);
+            _szLineOffset.Height = (int)(_OldLineOffset.Height * scale);
 
 
 
-            _szItem.Width = (int)((float)_OldItem.Width * scale);
-            _szItem.Height = (int)((float)_OldItem.Height * scale);
+            _szItem.Width = (int)(_OldItem.Width * scale);
+            _szItem.Height = (int)(_OldItem.Height * scale);
 
 
 

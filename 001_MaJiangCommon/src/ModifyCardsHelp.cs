@@ -43,12 +43,12 @@ namespace MaJiangCommon
         /// Moves the first wall tile matching the typed name into startIndex. An unknown name
         /// leaves the wall unchanged and writes a console message.
         /// </summary>
-        public static void OperateInputCommand(string command, ref int[] titles, int startIndex)
+        public static void OperateInputCommand(string command, ref int[] tiles, int startIndex)
         {
-            int[] titleApearIndex = GetTitleByCommandStr(command);
+            int[] tileIds = GetTitleByCommandStr(command);
             // GetTitleByCommandStr returns all -1 for an unknown name, so checking the first entry
             // is enough to detect that case.
-            if (titleApearIndex[0] == -1)
+            if (tileIds[0] == -1)
             {
                 Console.WriteLine("[ModifyCardsHelp:OperateInputCommand] input title is a wrong string , no match of " + command);
                 return;
@@ -59,11 +59,11 @@ namespace MaJiangCommon
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    if (titleApearIndex[j] == titles[i])
+                    if (tileIds[j] == tiles[i])
                     {
-                        int tempTile = titles[i];
-                        titles[i] = titles[startIndex];
-                        titles[startIndex] = tempTile;
+                        int tempTile = tiles[i];
+                        tiles[i] = tiles[startIndex];
+                        tiles[startIndex] = tempTile;
                         return;
                     }
                 }
@@ -77,9 +77,9 @@ namespace MaJiangCommon
         /// the order d, n, x, b, and the dragons cover 124-135. Matching is exact and
         /// case-sensitive, so surrounding spaces or capital letters fall through to the default.
         /// </summary>
-        public static int[] GetTitleByCommandStr(string titleStr)
+        public static int[] GetTitleByCommandStr(string tileStr)
         {
-            switch (titleStr)
+            switch (tileStr)
             {
                 case "1wan":
                     return new int[] { 0, 1, 2, 3 };

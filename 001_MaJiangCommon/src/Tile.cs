@@ -154,7 +154,7 @@ namespace MaJiangCommon
             ETileSuit tileSuit;
             Int32 tilePoint;
 
-            if (TileID >= 136 && TileID < 144)
+            if (TileID >= 136 && TileID < TileDef.InvalidTileID)
             {
                 tileSuit = ETileSuit.FLOWER;
                 tilePoint = TileID - 135;
@@ -190,7 +190,7 @@ namespace MaJiangCommon
                 tilePoint = 0;
             }
 
-            _tileDef = new TileDef(tileSuit, (int)tilePoint);
+            _tileDef = new TileDef(tileSuit, tilePoint);
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace MaJiangCommon
                                 else
                                 {
                                     _bg = MaJiangCommon.Properties.Resources.Stand_B;
-                                    _img = MaJiangConfig.GetImg(GetTileImageStr((int)(tilePoint)));
+                                    _img = MaJiangConfig.GetImg(GetTileImageStr(tilePoint));
                                     _imgOffset.X = 6;
                                     _imgOffset.Y = 20;
                                 }
@@ -271,7 +271,7 @@ namespace MaJiangCommon
                                 else
                                 {
                                     _bg = MaJiangCommon.Properties.Resources.Up_BT;
-                                    _img = MaJiangConfig.GetImg(GetTileImageStr((int)(tilePoint)));
+                                    _img = MaJiangConfig.GetImg(GetTileImageStr(tilePoint));
                                     _imgOffset.X = 6;
                                     _imgOffset.Y = 6;
                                 }
