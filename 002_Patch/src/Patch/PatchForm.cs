@@ -109,7 +109,7 @@ namespace Patch
                     List<MD5Tool.MD5FileInfo> diffFileList = PatchManager.Instance.GetDiffFileList(); //获取差异列表
                     this.UpdateProgressBarAll(5);
 
-                    // 3. 检验差异文件列表(如果列表为空,检查更新完毕,否则开始下载)
+                    // 检验差异文件列表(如果列表为空,检查更新完毕,否则开始下载)
                     if (diffFileList.Count > 0)
                     {
                         // These handlers are attached before the download starts so that its
@@ -142,7 +142,7 @@ namespace Patch
         /// </summary>
         private void PatchOver(object patchmessage)
         {
-            int reseconds = 1;
+            int leftSeconds = 1;
             bool closed = false;
 
             do
@@ -151,11 +151,11 @@ namespace Patch
                 // again, so the game starts about one second after the message appears. If the
                 // closing handler signals mTimerAutoReset, WaitOne returns true and the loop ends
                 // at once.
-                message = string.Format(patchmessage.ToString(), reseconds);
+                message = string.Format(patchmessage.ToString(), leftSeconds);
                 UpdateMessage();
 
-                reseconds--;
-            } while (reseconds >= 0 && !(closed = mTimerAutoReset.WaitOne(1000)));
+                leftSeconds--;
+            } while (leftSeconds >= 0 && !(closed = mTimerAutoReset.WaitOne(1000)));
 
             // After an early exit caused by closing, the game is not started.
             if (!closed && !this.IsDisposed)
