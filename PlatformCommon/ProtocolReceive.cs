@@ -326,10 +326,9 @@ namespace PlatformCommon
                     {
                         int tableID = br.ReadInt32();
                         List<long> player = new List<long>();
-                        // Despite its name, this count gives the number of player ids that follow,
-                        // each one eight bytes.
-                        int TableCount = br.ReadInt32();
-                        for (int i = 0; i < TableCount; i++)
+                        // The count of player ids that follow, each one eight bytes.
+                        int playerCount = br.ReadInt32();
+                        for (int i = 0; i < playerCount; i++)
                         {
                             long userid = br.ReadInt64();
                             player.Add(userid);
@@ -341,8 +340,8 @@ namespace PlatformCommon
                     {
                         int tableID = br.ReadInt32();
                         List<long> player = new List<long>();
-                        int TableCount = br.ReadInt32();
-                        for (int i = 0; i < TableCount; i++)
+                        int playerCount = br.ReadInt32();
+                        for (int i = 0; i < playerCount; i++)
                         {
                             long userid = br.ReadInt64();
                             player.Add(userid);
