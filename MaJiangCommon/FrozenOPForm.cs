@@ -26,10 +26,9 @@ namespace MaJiangCommon
         {
             base.OnLoad(e);
 
-            // These hold list indexes, not counts. Only the last ting and the last win or raid-win
-            // entry get a button, and -1 means none.
-            int _iWinCount = -1;
-            int _iTingCount = -1;
+            // Only the last ting and the last win or raid-win entry get a button, and -1 means none.
+            int winIndex = -1;
+            int tingIndex = -1;
 
             Point ptStart = new Point(6, 5);
             for (int i = 0; i < _ChoiceList.Count; ++i)
@@ -37,12 +36,12 @@ namespace MaJiangCommon
                 FrozenChoice choice = _ChoiceList[i];
                 if (choice.TYPE == FrozenType.FROZEN_TING)
                 {
-                    _iTingCount = i;
+                    tingIndex = i;
                     continue;
                 }
                 else if (choice.TYPE == FrozenType.FROZEN_WIN || choice.TYPE == FrozenType.FROZEN_RAIDWIN)
                 {
-                    _iWinCount = i;
+                    winIndex = i;
                     continue;
                 }
                 // Each other choice adds one row, a board plus its claim button. The returned
@@ -53,10 +52,10 @@ namespace MaJiangCommon
             ptStart.Y += 8;
             Size sizeTemp = new Size(0, 0);
 
-            if (_iTingCount >= 0)
+            if (tingIndex >= 0)
             {
                 ptStart.X = 50;
-                FrozenOPButton btnTing = new FrozenOPButton(_iTingCount);
+                FrozenOPButton btnTing = new FrozenOPButton(tingIndex);
                 btnTing.Click += new EventHandler(_OnChoiceClick);
                 btnTing.MergeImage = Properties.Resources.btn_ting;
                 btnTing.Location = ptStart;
@@ -68,15 +67,15 @@ namespace MaJiangCommon
                 btnTing.Size = sizeTemp;
                 Controls.Add(btnTing);
             }
-            if (_iWinCount >= 0)
+            if (winIndex >= 0)
             {
-                if (_iTingCount >= 0)
+                if (tingIndex >= 0)
                 {
                     // When both exist, win sits 80 pixels below ting.
                     ptStart.Y += 80;
                 }
                 ptStart.X = 50;
-                FrozenOPButton btnWin = new FrozenOPButton(_iWinCount);
+                FrozenOPButton btnWin = new FrozenOPButton(winIndex);
                 btnWin.Click += new EventHandler(_OnChoiceClick);
                 btnWin.MergeImage = Properties.Resources.btn_hu;
                 btnWin.Location = ptStart;

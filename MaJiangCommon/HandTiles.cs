@@ -126,8 +126,8 @@ namespace MaJiangCommon
             // unchanged.
             if (_Items.Count > 0)
             {
-                ItemBase N_Tile = _Items[_Items.Count - 1];
-                RemoveItem(N_Tile);
+                ItemBase newTile = _Items[_Items.Count - 1];
+                RemoveItem(newTile);
             }
             HasNewTile = false;
         }

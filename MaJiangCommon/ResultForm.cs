@@ -257,7 +257,7 @@ namespace MaJiangCommon
         {
             label.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             label.BackColor = Color.Transparent;
-            label.Font = new Font("SimSun", 13F, FontStyle.Regular, GraphicsUnit.World, ((byte)(134)));
+            label.Font = new Font("SimSun", 13F, FontStyle.Regular, GraphicsUnit.World, 134);
             label.ForeColor = Color.White;
             label.Location = new Point(x, y);
             label.Name = name;
@@ -270,7 +270,7 @@ namespace MaJiangCommon
         private void SetupRowLabel(Label label, string name, int x, int y, int width, int tabIndex, string text)
         {
             label.BackColor = Color.Transparent;
-            label.Font = new Font("SimSun", 15F, FontStyle.Regular, GraphicsUnit.World, ((byte)(134)));
+            label.Font = new Font("SimSun", 15F, FontStyle.Regular, GraphicsUnit.World, 134);
             label.Location = new Point(x, y);
             label.Name = name;
             label.Size = new Size(width, 15);
@@ -283,7 +283,7 @@ namespace MaJiangCommon
         {
             button.BackColor = Color.Transparent;
             button.DrawText = text;
-            button.Font = new Font("Microsoft YaHei", 9F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(134)));
+            button.Font = new Font("Microsoft YaHei", 9F, FontStyle.Bold, GraphicsUnit.Point, 134);
             button.Location = new Point(x, 257);
             button.MergeImage = Resources.Game_SetBet_Button;
             button.Name = name;
