@@ -672,7 +672,7 @@ namespace MaJiangCommon
 				WallTiles pWallTiles = _wallTiles[j];
 				for (int ii = 0; ii < 36; ++ii)
 				{
-					pWallTiles.AddTile(144);
+					pWallTiles.AddTile(TileDef.InvalidTileID);
 				}
 			}
 
